@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+
+namespace ClrLib
+{
+    public static class DictionaryHelper
+    {
+        public static Dictionary<string, string> DictionaryFromArray(string[] inputData)
+        {
+            Dictionary<string, string> dictionaryEnvVars = new Dictionary<string, string>();
+            for (int i = 0; i < inputData.Length; i++)
+            {
+                string[] arrayPair = inputData[i].Split('=');
+                dictionaryEnvVars[arrayPair[0]] = arrayPair[1];
+            }
+            return dictionaryEnvVars;
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using ClrLib.GIT.Intf;
+using System;
+using System.Collections.Generic;
+
+namespace ClrLib.GIT.Impl
+{
+    /// <summary>
+    /// Parses the default "git log" text layout into commits, in the order they appear.
+    /// </summary>
+    public static class GitLogTranslator
+    {
+        public static IList<IGitCommit> TranslateLog(string log)
+        {
+            List<IGitCommit> revisions = new List<IGitCommit>();
+
+            // Splits on "commit ", so a message that contains that text also starts a new block.
+            string[] singleLogFromGitCommand = log.Split(new[] { "commit " }, StringSplitOptions.RemoveEmptyEntries);
+
+            foreach (string singleLogFromGit in singleLogFromGitCommand)
+            {
+                revisions.Add(TranslateSingleLogToRevision(singleLogFromGit));
+            }
+
+            return revisions;
+        }
+
+        public static IGitCommit TranslateSingleLogToRevision(string singleLog)
+        {
+            // Expects CRLF line endings; with LF only, the whole block stays one line and the
+            // indexing below throws.
+            string[] logLines = singleLog.Trim().Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            
+            // Skips 7 characters, the length of "commit ", when the prefix is still present.
+            int commitIdIndex = logLines[0].StartsWith("commit ")? 7: 0;
+            string commitId = logLines[0].Substring(commitIdIndex);
+            string author = logLines[1].Substring("Author: ".Length).Trim();
+            // Assumes lines 1 and 2 are Author and Date; merge commits put a "Merge:" line first,
+            // which shifts them. DateTime.Parse follows the current culture.
+            DateTime date = DateTime.Parse(logLines[2].Substring("Date: ".Length).Trim());
+
+            string comment = null;
+            // Only the first message line is kept as the comment.
+            if (logLines.Length > 3)
+            {
+                comment = logLines[3].Trim();
+            }
+            
+            return new GitCommit(commitId, author, date, comment); 
+        }
+    }
+}
