@@ -6,6 +6,7 @@ using System.Text;
 using System.Xml;
 using ClrLib.Log;
 using System.IO.Compression;
+using ClrLib.OS;
 
 // ReSharper disable once IdentifierTypo
 namespace ClrLib

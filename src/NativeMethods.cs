@@ -26,6 +26,10 @@ namespace ClrLib
         public const Int32 GW_HWNDNEXT = 2;
         public const Int32 GW_HWNDPREV = 3;
         public const Int32 GW_OWNER = 4;
+        /// <summary>
+        /// gaFlags for GetAncestor: the owned root window.
+        /// </summary>
+        public const Int32 GA_ROOTOWNER = 3;
 
         public const int WM_ACTIVATE = 0x0006;
         public const int WM_KILLFOCUS = 0x0008;

@@ -1,4 +1,5 @@
 using ClrLib.CSV.Intf;
+using ClrLib.ExtensionMethods;
 using System;
 using System.Collections.Generic;
 using System.Linq;

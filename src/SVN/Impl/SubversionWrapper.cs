@@ -6,7 +6,6 @@ using ClrLib.Interfaces;
 using ClrLib.Logging.Intf;
 using ClrLib.Util;
 using FileSystem = ClrLib.OS.FileSystem;
-using ClrLib.Misc;
 using ClrLib.SVN.Intf;
 using ClrLib.SVN.Exceptions;
 
