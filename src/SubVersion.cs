@@ -456,10 +456,10 @@ namespace ClrLib
             string sRevOutputStr = executeInfoCommand();
 
             string strToFind = "URL:";
-            // Takes the text after "URL:" up to the next CRLF, so the info output must contain
-            // that label and use Windows line endings.
+            // Takes the text after "URL:" up to the end of its line, so the info output must
+            // contain that label; a CR before the LF is trimmed off.
             int start = sRevOutputStr.IndexOf(strToFind) + (strToFind.Length);
-            int end = sRevOutputStr.IndexOf("\r\n", start + 1);
+            int end = sRevOutputStr.IndexOf("\n", start + 1);
 
             Address = sRevOutputStr.Substring(start, end - start).Trim();
         }
@@ -551,10 +551,9 @@ namespace ClrLib
 
             //Return revision from info string
             string strToFind = "Revision:";
-            // Same CRLF-terminated label parsing as the URL; callers parse the result with
-            // int.Parse.
+            // Same line-end label parsing as the URL; callers parse the result with int.Parse.
             int start = sRevOutputStr.IndexOf(strToFind) + (strToFind.Length);
-            int end = sRevOutputStr.IndexOf("\r\n", start + 1);
+            int end = sRevOutputStr.IndexOf("\n", start + 1);
 
             return sRevOutputStr.Substring(start, end - start).Trim();
         }

@@ -26,9 +26,9 @@ namespace ClrLib.GIT.Impl
 
         public static IGitCommit TranslateSingleLogToRevision(string singleLog)
         {
-            // Expects CRLF line endings; with LF only, the whole block stays one line and the
-            // indexing below throws.
-            string[] logLines = singleLog.Trim().Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            // Takes CRLF and LF line endings alike, as the process output is joined with
+            // Environment.NewLine.
+            string[] logLines = singleLog.Trim().Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
             
             // Skips 7 characters, the length of "commit ", when the prefix is still present.
             int commitIdIndex = logLines[0].StartsWith("commit ")? 7: 0;

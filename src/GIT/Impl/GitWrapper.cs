@@ -56,8 +56,9 @@ namespace ClrLib.GIT.Impl
             if (!Directory.Exists(Path.Combine(RepositoryPath, ".git")))
             {
                 // Only runs when no .git folder exists, so an existing repository keeps its
-                // history.
-                Execute(string.Format("init \"{0}\"", RepositoryPath));
+                // history. Quiet, because git's hints go to standard error, which the process
+                // starter counts as failure.
+                Execute(string.Format("init -q \"{0}\"", RepositoryPath));
             }
         }
 
@@ -232,7 +233,8 @@ namespace ClrLib.GIT.Impl
                 }
             }
 
-            Execute(string.Format("clone \"{0}\" \"{1}\"", RepositoryPath, targetDirectory));
+            // Quiet, because "Cloning into ..." goes to standard error.
+            Execute(string.Format("clone -q \"{0}\" \"{1}\"", RepositoryPath, targetDirectory));
 
             // The clone gets its own wrapper so the reset runs in the target folder, not this
             // repository.

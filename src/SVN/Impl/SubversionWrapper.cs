@@ -371,7 +371,9 @@ namespace ClrLib.SVN.Impl
 
         private void executeInfoCommandInSilence()
         {
-            m_processStarter.StartAndWaitForExit("svn.exe", "info " + repositoryFQDN, false);
+            // The output is read and dropped; a failing info call throws, which is what the check
+            // in the constructor relies on.
+            m_processStarter.StartAndReturnOutput("svn.exe", "info " + repositoryFQDN);
         }
 
         private string executeLogVerboseCommand(string from, string to)
