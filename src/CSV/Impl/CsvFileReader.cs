@@ -53,7 +53,7 @@ class CsvFileReader : StreamReader
             string value;
 
             // Special handling for quoted field
-            if (line[pos] == '"')
+            if (line[pos] == m_quoteChar)
             {
                 // Skip initial quote
                 pos++;
@@ -63,14 +63,14 @@ class CsvFileReader : StreamReader
                 while (pos < line.Length)
                 {
                     // Test for quote character
-                    if (line[pos] == '"')
+                    if (line[pos] == m_quoteChar)
                     {
                         // Found one
                         pos++;
 
                         // If two quotes together, keep one
                         // Otherwise, indicates end of value
-                        if (pos >= line.Length || line[pos] != '"')
+                        if (pos >= line.Length || line[pos] != m_quoteChar)
                         {
                             // Steps back onto the closing quote so the substring below leaves it
                             // out.
@@ -83,7 +83,7 @@ class CsvFileReader : StreamReader
                 // With no closing quote the value runs to the end of the line.
                 value = line.Substring(start, pos - start);
                 // Doubled quotes collapse to one: "a""b" gives a"b.
-                value = value.Replace("\"\"", "\"");
+                value = value.Replace(new string(m_quoteChar, 2), m_quoteChar.ToString());
             }
             else
             {
