@@ -291,7 +291,9 @@ namespace ClrLib.ContentMapper
 				m_tvFilter.SelectedNode.NodeFont = new Font(m_tvFilter.Font, FontStyle.Bold);
 			}
 
-			// ByMouse gets past the Expand/Collapse check in the handler.
+			// ByMouse gets past the Expand/Collapse check in the handler. The grid is unbound first,
+			// as after a drop, since binding the same list again would not show the new rows.
+			m_contentsBindingSource.DataSource = null;
 			vTvFilter_AfterSelect(this, new TreeViewEventArgs(m_tvFilter.SelectedNode, TreeViewAction.ByMouse)); // refresh needed
         }
 
