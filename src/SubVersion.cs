@@ -109,10 +109,10 @@ namespace ClrLib
             // "12.3" gives "120".
             string exePdbVersion = sUpdateLineVersion.Split('.')[0] + "0";
 
-            string output = executeSvnCommand("update -r " + sRevision + " " + LocalPath);
+            string output = executeSvnCommand("update -r " + sRevision + " " + LocalPathSourroundedWithQuotes);
             if (m_logger != null && m_logger.IsDebugEnabled())
             {
-                m_logger.Debug("update -r " + sRevision + " " + LocalPath);
+                m_logger.Debug("update -r " + sRevision + " " + LocalPathSourroundedWithQuotes);
             }
 
             // Either phrase counts as success; any other svn output, including an error message,
@@ -142,7 +142,7 @@ namespace ClrLib
         [PermissionSetAttribute(SecurityAction.LinkDemand, Name = "FullTrust")]
         public void UpdateSysFiles(string sysFilesRevision)
         {
-            string output = executeSvnCommand("update -r " + sysFilesRevision + " " + LocalPath);
+            string output = executeSvnCommand("update -r " + sysFilesRevision + " " + LocalPathSourroundedWithQuotes);
             // Unlike vUpdate this logs without a null check, so it needs a logger.
             m_logger.Debug(output);
             if (output.IndexOf("Updated to revision") < 0 && output.IndexOf("At revision") < 0)
@@ -186,7 +186,7 @@ namespace ClrLib
             if (platformType == PlatformType.X64)
                 binDir = "x64";
 
-            string command = "export" + " -r " + sRevision + " " + @"svn://svn/" + sExePdbVersion + sPathServer + "ExePdb" + binDir + "/" + sBranch + "/" + sPrerel + sProduct + ".exe" + " " + LocalPath + "\\" + sPathLocal + "\\Std\\Exe" + sPrerel2 + " --force";
+            string command = "export" + " -r " + sRevision + " " + @"svn://svn/" + sExePdbVersion + sPathServer + "ExePdb" + binDir + "/" + sBranch + "/" + sPrerel + sProduct + ".exe" + " \"" + LocalPath + "\\" + sPathLocal + "\\Std\\Exe" + sPrerel2 + "\" --force";
             if (m_logger.IsDebugEnabled())
                 m_logger.Debug(command);
 
@@ -204,7 +204,7 @@ namespace ClrLib
         [PermissionSetAttribute(SecurityAction.LinkDemand, Name = "FullTrust")]
         public void vExport(string sPath, string sRevision)
         {
-            executeSvnCommand("export -r " + sRevision + " " + sPath + " " + sPath);
+            executeSvnCommand("export --force -r " + sRevision + " " + sPath + " " + sPath);
         }
 
         [PermissionSetAttribute(SecurityAction.LinkDemand, Name = "FullTrust")]
@@ -290,7 +290,8 @@ namespace ClrLib
             {
                 for (int i = 0; i < m_sPaths.Count; i++)
                 {
-                    if (m_sPaths[i].Contains(folder.Key))
+                    // A source path that sPathFromLine could not read (null) renames nothing.
+                    if (folder.Key != null && m_sPaths[i].Contains(folder.Key))
                     {
                         logger.Info("Renamed from " + m_sPaths[i]);
                         m_sPaths[i] = m_sPaths[i].Replace(folder.Key, folder.Value);
@@ -370,9 +371,10 @@ namespace ClrLib
 
         public bool TryToLock(string message, params string[] paths)
         {
-            // Only paths that exist locally as files or folders are passed, and the message
-            // argument is not used.
-            string result = executeSvnCommand("lock" + sGetLockArgsFromArray(paths));
+            // Only paths that exist locally as files or folders are passed; double quotes in the
+            // message become single quotes, as in Commit.
+            string safeMessage = message == null ? null : message.Replace("\"", "'");
+            string result = executeSvnCommand("lock -m \"" + safeMessage + "\"" + sGetLockArgsFromArray(paths));
 
             int lockedFiles = 0;
             // Each success line contains "' locked by user"; removing five characters at the match
@@ -517,7 +519,12 @@ namespace ClrLib
             }
 
             int index;
-            int start = line.IndexOf("/", startindex) + 1;
+            // A line with no path below the branch folder ("A /trunk", "A /branches") gives null.
+            int start = startindex <= line.Length ? line.IndexOf("/", startindex) + 1 : 0;
+            if (start == 0)
+            {
+                return null;
+            }
             // A trailing ")" marks a "(from ...)" copy source, which is cut off before the path is
             // taken.
             if (line.EndsWith(")"))

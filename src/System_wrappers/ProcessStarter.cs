@@ -88,8 +88,6 @@ namespace ClrLib.System_wrappers
         [PermissionSetAttribute(SecurityAction.LinkDemand, Name = "FullTrust")]
         public string StartAndReturnOutput(string processName, string workingDirectory, string arguments = null)
         {
-            // Stdout is read through events while stderr is read only after exit; output large
-            // enough to fill the stderr pipe may block the child.
             Process process = new Process();
             process.StartInfo.FileName = processName;
             process.StartInfo.WorkingDirectory = workingDirectory;
@@ -103,17 +101,19 @@ namespace ClrLib.System_wrappers
 
             StringBuilder output = new StringBuilder();
 
-            // Also runs for the final null end-of-stream event, which appends one extra newline.
-            process.OutputDataReceived += (s, e) => { output.Append(e.Data).Append(Environment.NewLine); };
+            // The final event has null Data, which marks end of stream and is skipped.
+            process.OutputDataReceived += (s, e) => { if (e.Data != null) output.Append(e.Data).Append(Environment.NewLine); };
 
             process.Start();
             process.BeginOutputReadLine();
+            // Standard error is read alongside, so a child filling its pipe cannot block.
+            var error = process.StandardError.ReadToEndAsync();
 
             // The parameterless WaitForExit also waits for the asynchronous output reading to
             // finish, so output is complete when it returns.
             process.WaitForExit();
 
-            checkIfProcessFailed(process);
+            checkIfProcessFailed(process, error.Result);
 
             return output.ToString();
         }
@@ -136,10 +136,12 @@ namespace ClrLib.System_wrappers
 
             process.Start();
             process.BeginOutputReadLine();
+            // Standard error is read alongside, so a child filling its pipe cannot block.
+            var error = process.StandardError.ReadToEndAsync();
 
             process.WaitForExit();
 
-            checkIfProcessFailed(process);
+            checkIfProcessFailed(process, error.Result);
         }
 
         public void StartAndSaveOutputToFile(string processName, string arguments, string outputFile)
@@ -155,10 +157,11 @@ namespace ClrLib.System_wrappers
             process.StartInfo.StandardErrorEncoding = System.Text.Encoding.UTF8;
             process.StartInfo.StandardOutputEncoding = System.Text.Encoding.UTF8;
 
-            // The file is reopened for every line; a null end-of-stream event writes an empty
-            // line.
+            // The file is reopened for every line; the null end-of-stream event is skipped.
             process.OutputDataReceived += (s, e) => 
             {
+                if (e.Data == null)
+                    return;
                 using (System.IO.StreamWriter sw = System.IO.File.AppendText(outputFile))
                 {
                     sw.WriteLine(e.Data);
@@ -167,19 +170,19 @@ namespace ClrLib.System_wrappers
 
             process.Start();
             process.BeginOutputReadLine();
+            // Standard error is read alongside, so a child filling its pipe cannot block.
+            var error = process.StandardError.ReadToEndAsync();
 
             process.WaitForExit();
 
-            checkIfProcessFailed(process);
+            checkIfProcessFailed(process, error.Result);
         }
 
         /// <summary>
         /// Anything written to stderr counts as failure even when the exit code is 0.
         /// </summary>
-        private void checkIfProcessFailed(Process process)
+        private void checkIfProcessFailed(Process process, string errorOut)
         {
-            string errorOut = process.StandardError.ReadToEnd();
-
             if (!string.IsNullOrWhiteSpace(errorOut) || process.ExitCode != 0)
             {
                 string exceptionMessage = "Executing of " + process.StartInfo.FileName + " failed:" + Environment.NewLine + process.StartInfo.Arguments;

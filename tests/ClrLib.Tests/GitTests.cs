@@ -10,6 +10,8 @@ public class GitTests
         // Commits need a name, which the test machine's git may not have configured.
         Environment.SetEnvironmentVariable("GIT_AUTHOR_NAME", "Tester");
         Environment.SetEnvironmentVariable("GIT_COMMITTER_NAME", "Tester");
+        // A commit that asks for an editor fails here instead of waiting for one.
+        Environment.SetEnvironmentVariable("GIT_EDITOR", "false");
     }
 
     [Fact]
@@ -50,6 +52,22 @@ public class GitTests
         File.WriteAllLines(ignore, new[] { "*.bak", "*.log" });
         new GitWrapper("/usr/bin/git", repo, new ProcessStarter()).ConfigDefaultSettings(ignore);
         Assert.Equal(new[] { "*.tmp", "*.bak", "*.log" }, File.ReadAllLines(exclude).Where(line => !line.StartsWith("#")));
+    }
+
+    [Fact]
+    public void CommitsWithoutAMessageAndListsMessagesThatSayCommit()
+    {
+        using var dir = new FileSystem.TempDir();
+        var git = new GitWrapper("/usr/bin/git", dir.Path, new ProcessStarter());
+        git.ConfigDefaultSettings();
+        File.WriteAllText(Path.Combine(dir.Path, "a.txt"), "one");
+        var first = git.Commit("Initial commit of the drawings");
+        File.WriteAllText(Path.Combine(dir.Path, "a.txt"), "two");
+        var second = git.Commit();
+
+        Assert.Null(second.Comment);
+        Assert.Equal(new[] { second.Id, first.Id }, git.GetAllCommits().Select(c => c.Id));
+        Assert.Equal("Initial commit of the drawings", git.GetAllCommits()[1].Comment);
     }
 
     [Fact]

@@ -32,10 +32,13 @@ public class SubVersionTests
         // The old folder is gone locally, so it and its file are listed, under their new name.
         Assert.Equal(new[] { "a.txt", "new", "new\\f.txt" }, svn.GetNewFiles(logger, "1", "HEAD"));
         Assert.Equal(new[] { "a.txt" }, svn.GetNewFiles(logger, "2", "HEAD"));
+        // Revision 1 only makes the branch folders, which are no files.
+        Assert.Equal(new[] { "a.txt", "new", "new\\f.txt" }, svn.GetNewFiles(logger, "0", "HEAD"));
         Assert.InRange(svn.GetDateFromRevision("3"), DateTime.UtcNow.AddMinutes(-5), DateTime.UtcNow.AddMinutes(1));
 
-        Assert.True(svn.TryToLock("", "a.txt"));
+        Assert.True(svn.TryToLock("keep \"mine\"", "a.txt"));
         Assert.Contains("K", SvnRepository.Run("svn", "status a.txt", wc));
+        Assert.Contains("keep 'mine'", SvnRepository.Run("svn", "info a.txt", wc));
         svn.Unlock(new[] { "a.txt" });
         Assert.DoesNotContain("K", SvnRepository.Run("svn", "status a.txt", wc));
         Assert.False(svn.TryToLock("", "a.txt", "missing.txt"));
@@ -43,8 +46,26 @@ public class SubVersionTests
         File.WriteAllText(Path.Combine(wc, "a.txt"), "changed");
         svn.vRevert(Path.Combine(wc, "a.txt"));
         Assert.Equal("2", File.ReadAllText(Path.Combine(wc, "a.txt")));
+        svn.vExport(Path.Combine(wc, "a.txt"), "2");
+        Assert.Equal("1", File.ReadAllText(Path.Combine(wc, "a.txt")));
         svn.vUpdatePaths("a.txt");
         svn.Cleanup();
+    }
+
+    [Fact]
+    public void UpdatesAWorkingCopyWhosePathHoldsASpace()
+    {
+        using var repo = new SvnRepository();
+        string neighbour = repo.CheckOut("trunk", "wc");
+        string wc = repo.CheckOut("trunk", "wc 2");
+        File.WriteAllText(Path.Combine(neighbour, "a.txt"), "1");
+        SvnRepository.Run("svn", "add -q a.txt", neighbour);
+        SvnRepository.Run("svn", "commit -q -m a", neighbour);
+
+        var svn = new SubVersion(new SimpleConsoleLogger(), new FileSystem(), wc);
+        svn.UpdateSysFiles("HEAD");
+        Assert.Equal(2, svn.Revision);
+        Assert.Equal("1", File.ReadAllText(Path.Combine(wc, "a.txt")));
     }
 
     [Fact]

@@ -18,26 +18,31 @@ public class SubversionWrapperTests
         using var local = new FileSystem.TempDir();
         string plan = Path.Combine(local.Path, "plan.dwg");
         string note = Path.Combine(local.Path, "note.txt");
+        string readme = Path.Combine(local.Path, "README");
         File.WriteAllText(plan, "drawing");
         File.WriteAllText(note, "note");
+        File.WriteAllText(readme, "read me");
         var svn = Wrapper(repo, "trunk");
 
         svn.CommitFiles(new List<SubversionCommitInfo>
         {
             new SubversionCommitInfo { SubversionPath = "docs\\plans", LocalPath = plan },
-            new SubversionCommitInfo { SubversionPath = "docs", LocalPath = note }
+            new SubversionCommitInfo { SubversionPath = "docs", LocalPath = note },
+            new SubversionCommitInfo { SubversionPath = "", LocalPath = readme }
         }, "add \"docs\"");
         File.WriteAllText(note, "note 2");
         svn.CommitFiles(new List<SubversionCommitInfo> { new SubversionCommitInfo { SubversionPath = "docs", LocalPath = note } }, "change");
 
         Commit first = svn.getCommit("2");
         Assert.Equal("add \"docs\"", first.Comment);
-        Assert.Equal(new[] { "docs", "docs\\note.txt", "docs\\plans", "docs\\plans\\plan.dwg" }, first.Files);
+        Assert.Equal(new[] { "README", "docs", "docs\\note.txt", "docs\\plans", "docs\\plans\\plan.dwg" }, first.Files);
+        // Revision 1 only makes the branch folders, which are no files.
+        Assert.Empty(svn.getCommit("1").Files);
         Assert.Equal(Environment.UserName, first.Author);
         Assert.Equal(new[] { 2, 3 }, svn.getAllCommits("2", "HEAD").Select(c => c.Revision));
         Assert.Equal(new[] { 2, 3 }, svn.getAllCommitsInDirectory("1", "HEAD", "docs\\note.txt").Select(c => c.Revision));
         Assert.Single(svn.getAllCommitsInDirectoryInSilence("1", "HEAD", "docs\\plans"));
-        Assert.Equal(new[] { "docs/note.txt", "docs/plans/plan.dwg" }, svn.GetAllFiles());
+        Assert.Equal(new[] { "README", "docs/note.txt", "docs/plans/plan.dwg" }, svn.GetAllFiles());
         Assert.Equal("3", svn.getLastCommitRevisionFor("docs\\note.txt"));
         Assert.Equal("2", svn.getLastCommitRevisionForInSilence("docs\\plans\\plan.dwg"));
         Assert.Equal(first.Time, svn.GetLastCommitTimeForFileInRepository("docs\\plans\\plan.dwg"));
@@ -48,7 +53,7 @@ public class SubversionWrapperTests
         Assert.Throws<RemoteFileNotFoundException>(() => svn.Export("docs/none.txt", export));
 
         svn.Remove("docs/plans", "drop plans");
-        Assert.Equal(new[] { "docs/note.txt" }, svn.GetAllFiles());
+        Assert.Equal(new[] { "README", "docs/note.txt" }, svn.GetAllFiles());
     }
 
     [Fact]
@@ -84,6 +89,12 @@ public class SubversionWrapperTests
         Assert.Equal("branch", File.ReadAllText(Path.Combine(branch, "b.dwg")));
         trunkSvn.CommitAll(branch, "merged");
         Assert.Equal("trunk", SvnRepository.Run("svn", $"cat {repo.Url}/branches/R1/a.txt"));
+        // The merge only changed the branch folder's merge record besides a.txt.
+        Assert.Equal(new[] { "a.txt" }, branchSvn.getCommit("6").Files);
+
+        trunkSvn.Update(trunk);
+        branchSvn.MergeBranch(trunk);
+        Assert.Equal("branch", File.ReadAllText(Path.Combine(trunk, "b.dwg")));
     }
 
     [Fact]

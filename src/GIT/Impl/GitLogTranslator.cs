@@ -1,6 +1,8 @@
 using ClrLib.GIT.Intf;
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace ClrLib.GIT.Impl
 {
@@ -13,10 +15,10 @@ namespace ClrLib.GIT.Impl
         {
             List<IGitCommit> revisions = new List<IGitCommit>();
 
-            // Splits on "commit ", so a message that contains that text also starts a new block.
-            string[] singleLogFromGitCommand = log.Split(new[] { "commit " }, StringSplitOptions.RemoveEmptyEntries);
+            // An entry starts only where a line starts with "commit "; git indents message lines.
+            string[] singleLogFromGitCommand = Regex.Split(log, "^commit ", RegexOptions.Multiline);
 
-            foreach (string singleLogFromGit in singleLogFromGitCommand)
+            foreach (string singleLogFromGit in singleLogFromGitCommand.Where(entry => entry.Length > 0))
             {
                 revisions.Add(TranslateSingleLogToRevision(singleLogFromGit));
             }

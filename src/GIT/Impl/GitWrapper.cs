@@ -161,6 +161,11 @@ namespace ClrLib.GIT.Impl
                 // argument.
                 command += " -m\"" + message.Replace("\"", "\\\"") + "\"";
             }
+            else
+            {
+                // Without a message git would wait for an editor; commit with an empty one.
+                command += " --allow-empty-message -m \"\"";
+            }
 
             Execute(command);
 

@@ -134,8 +134,6 @@ namespace ClrLib.SVN.Impl
 
                 commitInfoList.ForEach(commitInfo =>
                 {
-                    // pathRelativeToBranch is computed but never read.
-                    string pathRelativeToBranch = Path.GetDirectoryName(commitInfo.SubversionPath).Replace("\\", "/");
                     string totalPath = "svn";
                     // SubversionPath is split on backslashes only. Each prefix is updated from the
                     // repository, and if the update fails the folder is created locally so "svn
@@ -215,10 +213,9 @@ namespace ClrLib.SVN.Impl
 
         public IEnumerable<string> GetAllFiles()
         {
-            // Entries without an extension are treated as directories and dropped. Files without
-            // an extension are dropped too.
+            // svn list marks folders with a trailing '/'; they are dropped.
             return executeSvnCommand($"list -R {repositoryFQDN}").Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries)
-                .ToList().Where(line => !String.IsNullOrWhiteSpace(Path.GetExtension(line)));
+                .ToList().Where(line => !line.EndsWith("/"));
         }
 
         public void Remove(string path, string commitMessage)
@@ -348,6 +345,10 @@ namespace ClrLib.SVN.Impl
                 // The line is shorter than the start index; returning null indicates an error has occured.
                 return null;
             }
+
+            // No path below the branch folder ("A /trunk", "M /branches/R1"): null as well.
+            if (pathIndex == 0)
+                return null;
 
             int length = 0;
             // A trailing "(from ...)" copy note is cut off at the last '('.
@@ -489,9 +490,8 @@ namespace ClrLib.SVN.Impl
             if (fromRevision != "0")
                 revision = "-r" + fromRevision + ":HEAD";
 
-            // This builds the URL from the raw branch name, not BranchName, so "branches/" is not
-            // added here.
-            return executeSvnCommand($"merge --accept postpone {revision} \"{m_serverName}/{m_repositoryName}/{m_branchName}\" \"{intoSourceDirectory}\"");
+            // The source is the branch's own address, as in every other call.
+            return executeSvnCommand($"merge --accept postpone {revision} \"{repositoryFQDN}\" \"{intoSourceDirectory}\"");
         }
 
         public string CommitAll(string directory, string message)
