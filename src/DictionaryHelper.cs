@@ -10,7 +10,7 @@ namespace ClrLib
             Dictionary<string, string> dictionaryEnvVars = new Dictionary<string, string>();
             for (int i = 0; i < inputData.Length; i++)
             {
-                string[] arrayPair = inputData[i].Split('=');
+                string[] arrayPair = inputData[i].Split(new[] { '=' }, 2);
                 dictionaryEnvVars[arrayPair[0]] = arrayPair[1];
             }
             return dictionaryEnvVars;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -143,8 +144,8 @@ namespace ClrLib.ContentMapper
             sExtraData   = getContentValue(xml.Element("Producer"));
             sLongText    = getContentValue(xml.Element("Longtext"));
             // An empty or missing Price element converts to 0; text that is not a number throws.
-            dPrice       = Convert.ToDecimal(getContentValue(xml.Element("Price")));
-            dNrPerPacket = Convert.ToDecimal(getContentValue(xml.Element("NumberPerPacket")));
+            dPrice       = getDecimalValue(xml.Element("Price"));
+            dNrPerPacket = getDecimalValue(xml.Element("NumberPerPacket"));
             // Unlike the other fields this needs the NumberPerPacket element and its Unit
             // attribute to be present, otherwise it throws.
             sUnit        = xml.Element("NumberPerPacket").Attribute("Unit").Value;
@@ -166,6 +167,15 @@ namespace ClrLib.ContentMapper
                 return "";
             }
             return xAttrib.Value;
+        }
+
+        /// <summary>
+        /// Map Element content to a number, read culture-invariant as ToXml writes it; empty is 0
+        /// </summary>
+        private decimal getDecimalValue(XElement xElem)
+        {
+            string value = getContentValue(xElem);
+            return value == "" ? 0 : Convert.ToDecimal(value, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -664,9 +674,8 @@ namespace ClrLib.ContentMapper
             Type type = GetType();
             if (type.GetProperty(propertyName) == null) { return null; }
             var val = type.GetProperty(propertyName).GetValue(this, null);
-            // The cast throws for non-string properties such as dPrice, so only string columns can
-            // be mapped this way.
-            var str = (string)val;
+            // Properties that are not strings, such as dPrice, give their value as text.
+            var str = Convert.ToString(val);
             if (str == null) { str = ""; }
 
             return str;

@@ -31,6 +31,27 @@ public class ContentTests
     }
 
     [Fact]
+    public void ReadsNumbersCultureInvariantAndAMissingPriceAsZero()
+    {
+        var culture = Thread.CurrentThread.CurrentCulture;
+        try
+        {
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            var read = new Content(new Content("P1", "1", "Pipe", sNewPrice: 3.75m, sNewNrPerPacket: 2.5m, sNewUnit: "m").ToXml());
+            Assert.Equal(3.75m, read.dPrice);
+            Assert.Equal(2.5m, read.dNrPerPacket);
+        }
+        finally
+        {
+            Thread.CurrentThread.CurrentCulture = culture;
+        }
+
+        var noPrice = new Content(XElement.Parse("<Product Id=\"P2\"><Price/><NumberPerPacket Unit=\"m\"></NumberPerPacket></Product>"));
+        Assert.Equal(0m, noPrice.dPrice);
+        Assert.Equal(0m, noPrice.dNrPerPacket);
+    }
+
+    [Fact]
     public void QueriesMatchEveryWordAndQuotedPhrase()
     {
         var content = new Content("P-100", "1", "Copper pipe 15 mm", "Acme Tools");
@@ -55,6 +76,8 @@ public class ContentTests
         Assert.Equal("<>", content.sDifType);
 
         Assert.Equal("Pipe", content.getCellContentByColumn(new DataGridViewTextBoxColumn { Name = "sDescription" }));
+        content.dPrice = 4m;
+        Assert.Equal("4", content.getCellContentByColumn(new DataGridViewTextBoxColumn { Name = "dPrice" }));
         Assert.Equal("", content.getCellContentByColumn(new DataGridViewTextBoxColumn { Name = "sPathInView" }));
         Assert.Null(content.getCellContentByColumn(new DataGridViewTextBoxColumn { Name = "NoSuchColumn" }));
     }

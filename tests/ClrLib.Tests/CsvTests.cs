@@ -33,10 +33,14 @@ public class CsvTests
         csv.UpdateRow(row);
         csv.WriteCsvFile();
 
-        Assert.Equal(new[] { "A1;Tube;12;5;new", "B2;Bend \"90\";7;new", "  ;only;;new" }, File.ReadAllLines(path));
+        Assert.Equal(new[] { "A1;Tube;\"12;5\";new", "B2;\"Bend \"\"90\"\"\";7", "  ;only;" }, File.ReadAllLines(path));
         string copy = Path.Combine(dir.Path, "copy.csv");
         csv.WriteCsvFile(copy);
         Assert.Equal(File.ReadAllLines(path), File.ReadAllLines(copy));
+        // What was written reads back as the same fields.
+        var again = new CsvHandler(';', '"', '#');
+        again.ReadCsvFile(copy);
+        Assert.Equal(csv.CsvRows.Take(2).Select(r => r.GetArray()), again.CsvRows.Take(2).Select(r => r.GetArray()));
     }
 
     [Fact]

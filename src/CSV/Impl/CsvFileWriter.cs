@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Text;
 using ClrLib.CSV.Intf;
 
@@ -39,10 +40,21 @@ class CsvFileWriter : StreamWriter
     }
 
     /// <summary>
-    /// Fields are joined with the split character and never quoted, so values holding the split
-    /// character or quotes are written as is.
+    /// Fields are joined with the split character; a field holding the split or quote character
+    /// is written between quote characters, with each quote inside doubled, as CsvFileReader
+    /// reads it back.
     /// </summary>
     public void WriteRow(CsvRowInterface row) {
-        WriteLine(row.LineTextSplitChars);
+        var fields = new CsvRow(m_splitChar, m_quoteChar);
+        fields.AddRange(row.GetArray().Select(quoteIfNeeded));
+        WriteLine(fields.LineTextSplitChars);
+    }
+
+    private string quoteIfNeeded(string field)
+    {
+        if (field == null || (field.IndexOf(m_splitChar) < 0 && field.IndexOf(m_quoteChar) < 0))
+            return field;
+
+        return m_quoteChar + field.Replace(m_quoteChar.ToString(), new string(m_quoteChar, 2)) + m_quoteChar;
     }
 }

@@ -89,13 +89,10 @@ public class CsvHandler : CsvHandlerInterface
     }
     
     /// <summary>
-    /// Appends the value to every row; the row number is not used.
+    /// Appends the value to row rowNr.
     /// </summary>
     public void AddFieldToRow(int rowNr, string value) {
-        foreach (CsvRowInterface row in CsvRows)
-        {
-            row.Add(value);
-        }
+        CsvRows[rowNr].Add(value);
     }
 
     /// <summary>
