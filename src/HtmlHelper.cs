@@ -6,8 +6,9 @@ namespace ClrLib
 {
     public class HtmlHelper : IHtmlHelper
     {
-        // The href of every <a> tag, quoted with either quote or unquoted.
-        private static readonly Regex s_linkPattern = new Regex(@"<a\s[^>]*?\bhref\s*=\s*(?:""([^""]*)""|'([^']*)'|([^\s>]+))", RegexOptions.IgnoreCase);
+        // The href of every <a> tag, quoted with either quote or unquoted; href must be an
+        // attribute of its own, not the end of another name such as data-href.
+        private static readonly Regex s_linkPattern = new Regex(@"<a\s[^>]*?(?<=\s)href\s*=\s*(?:""([^""]*)""|'([^']*)'|([^\s>]+))", RegexOptions.IgnoreCase);
 
         /// <summary>
         /// Gives the link targets in document order, with HTML entities such as &amp;amp; decoded.

@@ -76,6 +76,11 @@ namespace ClrLib
                 if (location.X < SystemInformation.VirtualScreen.Width)
                 {
                     form.Location = location;
+                    // A stored location also keeps Windows Forms from placing the form anew.
+                    if (m_dict.ContainsKey(name + "Location"))
+                    {
+                        form.StartPosition = FormStartPosition.Manual;
+                    }
                 }
             }
         }

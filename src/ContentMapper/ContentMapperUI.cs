@@ -179,6 +179,13 @@ namespace ClrLib.ContentMapper
         {
             TreeNode node = m_tvFilter.GetNodeAt(m_tvFilter.PointToClient(new Point(e.X, e.Y)));
 
+            // A drop on the node the rows came from leaves it as it was.
+            if (node == m_sourceNode)
+            {
+                vTvFilter_DragLeave(sender, e);
+                return;
+            }
+
             if (node != null)
             {
                 List<IContent> currentContent = m_sourceNode.Tag as List<IContent>;
@@ -381,9 +388,9 @@ namespace ClrLib.ContentMapper
             {
                 List<IContent> main_content = m_tvFilter.SelectedNode.Tag as List<IContent>;
 
-                // When every row is selected, the list is cleared and the node font reset, instead
-                // of removing rows one by one.
-                if (m_dgvContents.SelectedRows.Count < m_dgvContents.Rows.Count)
+                // When every row of the node's list is selected, the list is cleared and the node
+                // font reset, instead of removing rows one by one.
+                if (m_dgvContents.SelectedRows.Count < main_content.Count)
                 {
                     foreach (DataGridViewRow row in m_dgvContents.SelectedRows)
                     {

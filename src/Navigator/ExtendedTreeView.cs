@@ -85,8 +85,11 @@ namespace Navigator {
                 // Case-insensitive substring match in depth-first order; an empty search text
                 // matches every node.
                 vSearchDefault(sSearchResult, m_tbSearch.Text.ToLower(), m_tvTree.Nodes);
+                // Refilling the list selects its first item; no jump to a node until the user picks.
+                m_boFromSearch = true;
                 m_lbEntitySearch.DataSource = sSearchResult;
                 m_lbEntitySearch.SelectedIndex = -1;
+                m_boFromSearch = false;
             }
         }
         void vSearchDefault(ArrayList resultList, String sSearchString, TreeNodeCollection nodesToSearchIn) {

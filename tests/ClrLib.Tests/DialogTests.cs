@@ -134,9 +134,12 @@ public class DialogTests
 
             var reloaded = new WeldavikUIStore(dir.Path);
             Assert.Equal("plan 7", reloaded.Get("last", "none"));
-            using var again = new Form { StartPosition = FormStartPosition.Manual };
+            // A form that Windows Forms would centre opens where it was stored.
+            using var again = new Form { StartPosition = FormStartPosition.CenterScreen };
             reloaded.LoadFormData(again);
+            again.Show();
             Assert.Equal(new System.Drawing.Rectangle(40, 30, 320, 240), again.Bounds);
+            again.Close();
 
             reloaded.Set(typeof(Form).FullName + "Location", new System.Drawing.Point(-1000, 5));
             using var offScreen = new Form { StartPosition = FormStartPosition.Manual, Location = new System.Drawing.Point(7, 8) };

@@ -63,6 +63,18 @@ public class MapperTests
         }
     }
 
+    /// <summary>
+    /// Drags the selected rows of the node shown onto the given node: the user presses on the rows
+    /// and lets go over the node.
+    /// </summary>
+    private static void DragSelectedRowsOnto(Form form, TreeView tree, DataGridView grid, TreeNode node)
+    {
+        typeof(ContentMapperUI).GetField("m_sourceNode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, tree.SelectedNode);
+        System.Drawing.Point target = tree.PointToScreen(new System.Drawing.Point(node.Bounds.X + 2, node.Bounds.Y + 2));
+        var drop = new DragEventArgs(new DataObject(grid.SelectedRows), 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move);
+        typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { drop });
+    }
+
     [Fact]
     public void ContentMapperSearchesImportsMovesRemovesAndAcceptsProducts()
     {
@@ -96,13 +108,9 @@ public class MapperTests
                 Assert.Equal(Path.Combine(dir.Path, "more.csv"), catalog.ImportedFile);
                 Assert.Equal(new[] { "P1", "P2", "F1", "V1" }, Shown(grid));
 
-                // Drag two rows onto "Fittings": the user presses on the rows and lets go over the node.
                 TreeNode fittings = tree.Nodes[0].Nodes[1];
                 Select(grid, 2, 3);
-                typeof(ContentMapperUI).GetField("m_sourceNode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, tree.SelectedNode);
-                System.Drawing.Point target = tree.PointToScreen(new System.Drawing.Point(fittings.Bounds.X + 2, fittings.Bounds.Y + 2));
-                var drop = new DragEventArgs(new DataObject(grid.SelectedRows), 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move);
-                typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { drop });
+                DragSelectedRowsOnto(form, tree, grid, fittings);
                 Assert.Equal(new[] { "P1", "P2" }, Shown(grid));
                 Assert.Equal(new[] { "F1", "V1" }, ((List<IContent>)fittings.Tag).Select(c => c.sId).OrderBy(id => id));
                 Assert.True(fittings.NodeFont.Bold);
@@ -119,6 +127,35 @@ public class MapperTests
             Assert.Equal("P1", ((IContent)catalog.Accepted.Single()).sId);
             Assert.Same(Ui.Find<TreeView>(mapper, "m_tvFilter").Nodes, catalog.SavedNodes);
             Assert.True(File.Exists(Path.Combine(dir.Path, "moduistore.dat")));
+        });
+    }
+
+    [Fact]
+    public void ContentMapperRemovesOnlyTheFoundRowAndKeepsRowsDroppedOnTheirOwnNode()
+    {
+        Ui.Run(() =>
+        {
+            using var dir = new FileSystem.TempDir();
+            var catalog = new Catalog();
+            using var mapper = new ContentMapperUI(s_localization, new WeldavikUIStore(dir.Path), "Maker") { ContentMapperCtrl = catalog };
+
+            Ui.ShowDialog(mapper, form =>
+            {
+                var tree = Ui.Find<TreeView>(form, "m_tvFilter");
+                var grid = Ui.Find<DataGridView>(form, "m_dgvContents");
+                Ui.Find<TextBox>(form, "m_tbSearchDescription").Text = "copper";
+                Ui.Find<Button>(form, "m_bnSearch").PerformClick();
+                Select(grid, 0);
+                grid.ContextMenuStrip.Items[0].PerformClick();
+                Assert.Equal(new[] { "P2", "F1" }, Shown(grid));
+
+                Select(grid, 0, 1);
+                DragSelectedRowsOnto(form, tree, grid, tree.Nodes[0]);
+                Assert.Equal(new[] { "P2", "F1" }, ((List<IContent>)tree.Nodes[0].Tag).Select(c => c.sId));
+                form.Close();
+            });
+
+            Assert.Equal(2, ((List<IContent>)catalog.SavedNodes[0].Tag).Count);
         });
     }
 
@@ -178,5 +215,6 @@ public class MapperTests
         string html = "<p><A class=x HREF=\"https://a.example/1?x=1&amp;y=2\">one</A> <a href='/two'>2</a> <a name=n href=three>3</a> <link href=\"no.css\"></p>";
         Assert.Equal(new[] { "https://a.example/1?x=1&y=2", "/two", "three" }, new HtmlHelper().getLinks(html));
         Assert.Empty(new HtmlHelper().getLinks("<p>no links</p>"));
+        Assert.Equal(new[] { "real-target.html" }, new HtmlHelper().getLinks("<a data-href=\"tracking.html\" href=\"real-target.html\">x</a>"));
     }
 }

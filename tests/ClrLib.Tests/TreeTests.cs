@@ -49,6 +49,15 @@ public class TreeTests
             navigator.ClearNavigateList();
             Assert.False(navigator.boCanGoBackward());
 
+            // Typing in the search field keeps the node and the way back.
+            tree.SelectedNode = tree.Nodes.Find("K1", true)[0];
+            tree.SelectedNode = tree.Nodes.Find("B1", true)[0];
+            navigator.SearchField().Text = "room";
+            Assert.Equal("B1", tree.SelectedNode.Name);
+            navigator.GoBackward();
+            Assert.Equal("K1", tree.SelectedNode.Name);
+            Assert.True(navigator.boCanGoForward());
+
             var searched = new List<string>();
             navigator.TextSearch += (sender, e) => searched.Add(navigator.SearchField().Text);
             navigator.SearchField().Text = "store";
