@@ -674,11 +674,9 @@ namespace ClrLib.ContentMapper
             Type type = GetType();
             if (type.GetProperty(propertyName) == null) { return null; }
             var val = type.GetProperty(propertyName).GetValue(this, null);
-            // Properties that are not strings, such as dPrice, give their value as text.
-            var str = Convert.ToString(val);
-            if (str == null) { str = ""; }
-
-            return str;
+            // Properties that are not strings, such as dPrice, give their value as text; a null
+            // value gives "".
+            return Convert.ToString(val);
         }
 
 

@@ -104,16 +104,7 @@ namespace ClrLib.System_wrappers
             // The final event has null Data, which marks end of stream and is skipped.
             process.OutputDataReceived += (s, e) => { if (e.Data != null) output.Append(e.Data).Append(Environment.NewLine); };
 
-            process.Start();
-            process.BeginOutputReadLine();
-            // Standard error is read alongside, so a child filling its pipe cannot block.
-            var error = process.StandardError.ReadToEndAsync();
-
-            // The parameterless WaitForExit also waits for the asynchronous output reading to
-            // finish, so output is complete when it returns.
-            process.WaitForExit();
-
-            checkIfProcessFailed(process, error.Result);
+            startWaitAndCheck(process);
 
             return output.ToString();
         }
@@ -134,14 +125,7 @@ namespace ClrLib.System_wrappers
             // The final event has null Data, which marks end of stream and is skipped.
             process.OutputDataReceived += (s, e) => { if (e.Data != null) logger.Info(e.Data);};
 
-            process.Start();
-            process.BeginOutputReadLine();
-            // Standard error is read alongside, so a child filling its pipe cannot block.
-            var error = process.StandardError.ReadToEndAsync();
-
-            process.WaitForExit();
-
-            checkIfProcessFailed(process, error.Result);
+            startWaitAndCheck(process);
         }
 
         public void StartAndSaveOutputToFile(string processName, string arguments, string outputFile)
@@ -168,11 +152,22 @@ namespace ClrLib.System_wrappers
                 }
             };
 
+            startWaitAndCheck(process);
+        }
+
+        /// <summary>
+        /// Starts the process with its output read through its events, waits for it and checks
+        /// how it ended.
+        /// </summary>
+        private void startWaitAndCheck(Process process)
+        {
             process.Start();
             process.BeginOutputReadLine();
             // Standard error is read alongside, so a child filling its pipe cannot block.
             var error = process.StandardError.ReadToEndAsync();
 
+            // The parameterless WaitForExit also waits for the asynchronous output reading to
+            // finish, so output is complete when it returns.
             process.WaitForExit();
 
             checkIfProcessFailed(process, error.Result);
