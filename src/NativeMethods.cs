@@ -38,9 +38,10 @@ namespace ClrLib
         internal static extern IntPtr SendMessage(IntPtr hWnd, Int32 Msg, IntPtr wParam, IntPtr lParam);
 
         /// <summary>
-        /// Despite the A suffix, this binds with CharSet.Unicode.
+        /// Despite the A suffix, this binds to the wide entry point FindWindowW, as its strings are
+        /// passed with CharSet.Unicode.
         /// </summary>
-        [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+        [DllImport("user32.dll", CharSet = CharSet.Unicode, EntryPoint = "FindWindowW")]
         internal static extern IntPtr FindWindowA(string lpClassName, string lpWindowName);
 
         [DllImport("user32.dll")]

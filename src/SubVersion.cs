@@ -143,8 +143,10 @@ namespace ClrLib
         public void UpdateSysFiles(string sysFilesRevision)
         {
             string output = executeSvnCommand("update -r " + sysFilesRevision + " " + LocalPathSourroundedWithQuotes);
-            // Unlike vUpdate this logs without a null check, so it needs a logger.
-            m_logger.Debug(output);
+            if (m_logger != null)
+            {
+                m_logger.Debug(output);
+            }
             if (output.IndexOf("Updated to revision") < 0 && output.IndexOf("At revision") < 0)
             {
                 throw new SubversionException("Updating repository failed");
@@ -187,7 +189,7 @@ namespace ClrLib
                 binDir = "x64";
 
             string command = "export" + " -r " + sRevision + " " + @"svn://svn/" + sExePdbVersion + sPathServer + "ExePdb" + binDir + "/" + sBranch + "/" + sPrerel + sProduct + ".exe" + " \"" + LocalPath + "\\" + sPathLocal + "\\Std\\Exe" + sPrerel2 + "\" --force";
-            if (m_logger.IsDebugEnabled())
+            if (m_logger != null && m_logger.IsDebugEnabled())
                 m_logger.Debug(command);
 
             string result = executeSvnCommand(command);
@@ -245,15 +247,15 @@ namespace ClrLib
                     line.StartsWith("   A /")||
                     line.StartsWith("   R /"))
                 {
-                    if(m_logger.IsDebugEnabled())
+                    if(logger.IsDebugEnabled())
                     {
-                        m_logger.Debug("line: " + line);
+                        logger.Debug("line: " + line);
                     }
 
                     string path = sPathFromLine(line);
-                    if(m_logger.IsDebugEnabled())
+                    if(logger.IsDebugEnabled())
                     {
-                        m_logger.Debug("Path: " + path);
+                        logger.Debug("Path: " + path);
                     }
 
                     if (path != null)

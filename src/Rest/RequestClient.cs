@@ -24,8 +24,8 @@ namespace ClrLib.Rest
     public class RequestClient : IRequestClient
     {
         /// <summary>
-        /// There is one HttpClient per process, shared by all instances. Default headers, including
-        /// Authorization, apply to every later request from any instance.
+        /// There is one HttpClient per process, shared by all instances. Its default headers name
+        /// the client; the Authorization header goes on each request alone.
         /// </summary>
         private static readonly HttpClient client;
 
@@ -96,43 +96,42 @@ namespace ClrLib.Rest
 
         public string CallRequestGet(Uri queryUri, AuthenticationScheme authorizationScheme, string authorizationCode)
         {
-            // This overwrites the shared Authorization header. Concurrent calls with different
-            // credentials can send each other's header.
-            SetAuthorizationHeaderToHttpClient(client, authorizationScheme, authorizationCode);
-            HttpResponseMessage response = TryGetAsync(client, queryUri);
+            // The Authorization header goes on this request only, so concurrent calls with
+            // different credentials each send their own.
+            HttpResponseMessage response = TryGetAsync(client, queryUri, NewAuthorizationHeader(authorizationScheme, authorizationCode));
             return InterpretHttpResponse(response);
         }
 
         public byte[] CallRequestGetBytes(Uri queryUri, AuthenticationScheme authorizationScheme, string authorizationCode)
         {
-            SetAuthorizationHeaderToHttpClient(client, authorizationScheme, authorizationCode);
-            HttpResponseMessage response = TryGetAsync(client, queryUri);
+            HttpResponseMessage response = TryGetAsync(client, queryUri, NewAuthorizationHeader(authorizationScheme, authorizationCode));
             return InterpretHttpResponseForImage(response);
         }
 
         public StreamResult CallRequestGetStream(Uri queryUri, AuthenticationScheme authorizationScheme, string authorizationCode)
         {
-            SetAuthorizationHeaderToHttpClient(client, authorizationScheme, authorizationCode);
-            HttpResponseMessage response = TryGetAsync(client, queryUri);
+            HttpResponseMessage response = TryGetAsync(client, queryUri, NewAuthorizationHeader(authorizationScheme, authorizationCode));
             CheckHttpResponse(response);
             MediaTypeHeaderValue mediaHeader = response.Content.Headers.ContentType;
             long? size = response.Content.Headers.ContentLength;
+            // A response without a content type gives a null Type, and one without a length, such
+            // as a chunked or compressed one, gives a Size of -1.
             return new StreamResult()
             {
-                Type = mediaHeader.MediaType,
-                Size = (long)size,
+                Type = mediaHeader?.MediaType,
+                Size = size ?? -1,
                 ReferenceURL = queryUri.AbsoluteUri,
                 Stream = response.Content.ReadAsStreamAsync().Result
             };
         }
 
-        private HttpResponseMessage TryGetAsync(HttpClient client, Uri queryUri)
+        private HttpResponseMessage TryGetAsync(HttpClient client, Uri queryUri, AuthenticationHeaderValue authorization = null)
         {
             HttpResponseMessage response;
 
             try
             {
-                Task<HttpResponseMessage> result = client.GetAsync(queryUri);
+                Task<HttpResponseMessage> result = client.SendAsync(NewRequest(HttpMethod.Get, queryUri, authorization));
 
                 // The loop polls until the task leaves WaitingForActivation, then blocks on
                 // Result. Faults come wrapped in an AggregateException and are caught below.
@@ -146,8 +145,8 @@ namespace ClrLib.Rest
                 throw new RestCallException($"Call of {queryUri.ToString()} not successful.\n", exc);
             }
 
-            // On 401, the request is retried once at the URI it was redirected to. Any other
-            // status is returned unchanged.
+            // On 401, the request is retried once at the URI it was redirected to, with the same
+            // Authorization header. Any other status is returned unchanged.
             if (response.StatusCode == HttpStatusCode.Unauthorized)  //401
                 return HandleUnauthorizedStatusCode(client, queryUri, response);
 
@@ -159,7 +158,7 @@ namespace ClrLib.Rest
             var finalRequestUri = response.RequestMessage.RequestUri;
             // A redirected 401 with a different final URI can recurse again through TryGetAsync.
             if (IsRedirected(queryUri, finalRequestUri))
-                return TryGetAsync(client, finalRequestUri); // retry
+                return TryGetAsync(client, finalRequestUri, response.RequestMessage.Headers.Authorization); // retry
 
             return response;
         }
@@ -171,8 +170,7 @@ namespace ClrLib.Rest
 
         public string CallAuthenticationTokenRequestPost(Uri queryUri, string queryBody)
         {
-            // The token request sets no Authorization header. Any header already on the shared
-            // client is still sent.
+            // The token request sends no Authorization header.
             StringContent content = new StringContent(queryBody);
             content.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
 
@@ -187,33 +185,29 @@ namespace ClrLib.Rest
 
         public string CallRequestPost(Uri queryUri, AuthenticationScheme authorizationScheme, string authorizationCode, string queryBody, string contentType)
         {
-            SetAuthorizationHeaderToHttpClient(client, authorizationScheme, authorizationCode);
-
             StringContent content = new StringContent(queryBody);
             content.Headers.ContentType = new MediaTypeHeaderValue(contentType);
 
-            HttpResponseMessage response = TryPostAsync(client, queryUri, content);
+            HttpResponseMessage response = TryPostAsync(client, queryUri, content, NewAuthorizationHeader(authorizationScheme, authorizationCode));
             return InterpretHttpResponse(response);
         }
 
         public string CallRequestPost(Uri queryUri, AuthenticationScheme authorizationScheme, string authorizationCode, byte[] binaryFile, string fileName, string contentType)
         {
-            SetAuthorizationHeaderToHttpClient(client, authorizationScheme, authorizationCode);
-
             using (ByteArrayContent content = new ByteArrayContent(binaryFile))
             {
                 SetContentHeaders(content, contentType, binaryFile.Length, fileName);
 
-                HttpResponseMessage response = TryPostAsync(client, queryUri, content);
+                HttpResponseMessage response = TryPostAsync(client, queryUri, content, NewAuthorizationHeader(authorizationScheme, authorizationCode));
                 return InterpretHttpResponse(response);
             }
         }
 
-        private HttpResponseMessage TryPostAsync(HttpClient client, Uri queryUri, HttpContent content)
+        private HttpResponseMessage TryPostAsync(HttpClient client, Uri queryUri, HttpContent content, AuthenticationHeaderValue authorization = null)
         {
             try
             {
-                return client.PostAsync(queryUri, content).Result;
+                return client.SendAsync(NewRequest(HttpMethod.Post, queryUri, authorization, content)).Result;
             }
             catch (Exception exc)
             {
@@ -223,20 +217,18 @@ namespace ClrLib.Rest
 
         public string CallRequestPut(Uri queryUri, AuthenticationScheme authorizationScheme, string authorizationCode, string queryBody)
         {
-            SetAuthorizationHeaderToHttpClient(client, authorizationScheme, authorizationCode);
-
             StringContent content = new StringContent(queryBody);
             content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
 
-            HttpResponseMessage response = TryPutAsync(client, queryUri, content);
+            HttpResponseMessage response = TryPutAsync(client, queryUri, content, NewAuthorizationHeader(authorizationScheme, authorizationCode));
             return InterpretHttpResponse(response);
         }
 
-        private HttpResponseMessage TryPutAsync(HttpClient client, Uri queryUri, HttpContent content)
+        private HttpResponseMessage TryPutAsync(HttpClient client, Uri queryUri, HttpContent content, AuthenticationHeaderValue authorization)
         {
             try
             {
-                return client.PutAsync(queryUri, content).Result;
+                return client.SendAsync(NewRequest(HttpMethod.Put, queryUri, authorization, content)).Result;
             }
             catch (Exception exc)
             {
@@ -246,17 +238,15 @@ namespace ClrLib.Rest
 
         public string CallRequestDelete(Uri queryUri, AuthenticationScheme authorizationScheme, string authorizationCode)
         {
-            SetAuthorizationHeaderToHttpClient(client, authorizationScheme, authorizationCode);
-
-            HttpResponseMessage response = TryDeleteAsync(client, queryUri);
+            HttpResponseMessage response = TryDeleteAsync(client, queryUri, NewAuthorizationHeader(authorizationScheme, authorizationCode));
             return InterpretHttpResponse(response);
         }
 
-        private HttpResponseMessage TryDeleteAsync(HttpClient client, Uri queryUri)
+        private HttpResponseMessage TryDeleteAsync(HttpClient client, Uri queryUri, AuthenticationHeaderValue authorization)
         {
             try
             {
-                return client.DeleteAsync(queryUri).Result;
+                return client.SendAsync(NewRequest(HttpMethod.Delete, queryUri, authorization)).Result;
             }
             catch (Exception exc)
             {
@@ -264,9 +254,16 @@ namespace ClrLib.Rest
             }
         }
 
-        private void SetAuthorizationHeaderToHttpClient(HttpClient client, AuthenticationScheme authorizationScheme, string authorizationCode)
+        private AuthenticationHeaderValue NewAuthorizationHeader(AuthenticationScheme authorizationScheme, string authorizationCode)
         {
-            client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(authorizationScheme.ToString(), authorizationCode);
+            return new AuthenticationHeaderValue(authorizationScheme.ToString(), authorizationCode);
+        }
+
+        private HttpRequestMessage NewRequest(HttpMethod method, Uri queryUri, AuthenticationHeaderValue authorization, HttpContent content = null)
+        {
+            HttpRequestMessage request = new HttpRequestMessage(method, queryUri) { Content = content };
+            request.Headers.Authorization = authorization;
+            return request;
         }
 
         private void SetContentHeaders(HttpContent content, string contentType, long contentLength, string fileName = null)

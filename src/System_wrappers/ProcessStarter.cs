@@ -44,25 +44,28 @@ namespace ClrLib.System_wrappers
         private void start(string processName, bool waitForExit, string arguments = null, bool runAsAdmin = false)
         {
             // Leaves UseShellExecute at its .NET default, which is false; the runas verb only
-            // takes effect when shell execution is used.
-            Process process = new Process();
-            process.StartInfo.FileName = processName;
-            // A blank argument string leaves Arguments at its default.
-            if (!string.IsNullOrWhiteSpace(arguments))
+            // takes effect when shell execution is used. Disposing releases only the handle; a
+            // process not waited for runs on.
+            using (Process process = new Process())
             {
-                process.StartInfo.Arguments = arguments;
-            }
+                process.StartInfo.FileName = processName;
+                // A blank argument string leaves Arguments at its default.
+                if (!string.IsNullOrWhiteSpace(arguments))
+                {
+                    process.StartInfo.Arguments = arguments;
+                }
 
-            if (runAsAdmin)
-            {
-                process.StartInfo.Verb = "runas";
-            }
+                if (runAsAdmin)
+                {
+                    process.StartInfo.Verb = "runas";
+                }
 
-            process.Start();
-            if (waitForExit)
-            {
-                // Blocks without a timeout until the process exits.
-                process.WaitForExit();
+                process.Start();
+                if (waitForExit)
+                {
+                    // Blocks without a timeout until the process exits.
+                    process.WaitForExit();
+                }
             }
         }
 
@@ -157,20 +160,23 @@ namespace ClrLib.System_wrappers
 
         /// <summary>
         /// Starts the process with its output read through its events, waits for it and checks
-        /// how it ended.
+        /// how it ended; the process and its streams are disposed afterwards, also on failure.
         /// </summary>
         private void startWaitAndCheck(Process process)
         {
-            process.Start();
-            process.BeginOutputReadLine();
-            // Standard error is read alongside, so a child filling its pipe cannot block.
-            var error = process.StandardError.ReadToEndAsync();
+            using (process)
+            {
+                process.Start();
+                process.BeginOutputReadLine();
+                // Standard error is read alongside, so a child filling its pipe cannot block.
+                var error = process.StandardError.ReadToEndAsync();
 
-            // The parameterless WaitForExit also waits for the asynchronous output reading to
-            // finish, so output is complete when it returns.
-            process.WaitForExit();
+                // The parameterless WaitForExit also waits for the asynchronous output reading to
+                // finish, so output is complete when it returns.
+                process.WaitForExit();
 
-            checkIfProcessFailed(process, error.Result);
+                checkIfProcessFailed(process, error.Result);
+            }
         }
 
         /// <summary>

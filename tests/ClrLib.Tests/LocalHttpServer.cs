@@ -4,7 +4,8 @@ using System.Text;
 
 /// <summary>
 /// An HttpListener on 127.0.0.1 at a free port that answers each request with the handler's
-/// status and body, and remembers the requests it got (method, path, headers, body).
+/// status, content type (none where it gives null) and body, and remembers the requests it got
+/// (method, path, headers, body).
 /// </summary>
 internal sealed class LocalHttpServer : IDisposable
 {
@@ -42,7 +43,10 @@ internal sealed class LocalHttpServer : IDisposable
                 lock (Requests) Requests.Add(request);
                 var (status, type, body) = handler(request);
                 context.Response.StatusCode = status;
-                context.Response.ContentType = type;
+                if (type != null)
+                {
+                    context.Response.ContentType = type;
+                }
                 context.Response.ContentLength64 = body.Length;
                 context.Response.OutputStream.Write(body, 0, body.Length);
                 context.Response.Close();

@@ -18,6 +18,8 @@ public class NetworkTests
             case "/locked": return LocalHttpServer.Text(401, "bad token");
             case "/broken": return LocalHttpServer.Text(500, "server fault");
             case "/image": return (200, "image/png", new byte[] { 1, 2, 3 });
+            case "/untyped": return (200, null, new byte[] { 4, 5 });
+            case "/whoami": return LocalHttpServer.Text(200, request.Authorization);
             default: return LocalHttpServer.Text(200, request.Method + " " + request.Body);
         }
     }
@@ -46,6 +48,19 @@ public class NetworkTests
         Assert.Equal("application/xml", requests[2].ContentType);
         Assert.Equal("attachment; filename=a.txt", requests[3].ContentDisposition);
         Assert.Equal("application/x-www-form-urlencoded", requests[6].ContentType);
+        Assert.Null(requests[6].Authorization);
+    }
+
+    [Fact]
+    public void ConcurrentRestCallsEachSendTheirOwnCredentials()
+    {
+        using var server = new LocalHttpServer(Answer);
+        var client = new RequestClient();
+        var uri = new Uri(server.Url + "whoami");
+        var users = Enumerable.Range(0, 8).Select(user => Task.Run(() =>
+            Enumerable.Range(0, 50).All(call => client.CallRequestGet(uri, AuthenticationScheme.Bearer, "user" + user) == "Bearer user" + user))).ToArray();
+
+        Assert.All(users, user => Assert.True(user.Result, "a call was sent with another user's credentials"));
     }
 
     [Fact]
@@ -63,6 +78,10 @@ public class NetworkTests
         var copy = new MemoryStream();
         result.Stream.CopyTo(copy);
         Assert.Equal(new byte[] { 1, 2, 3 }, copy.ToArray());
+
+        StreamResult untyped = client.CallRequestGetStream(new Uri(server.Url + "untyped"), AuthenticationScheme.Bearer, "tok");
+        Assert.Null(untyped.Type);
+        Assert.Equal(2, untyped.Size);
     }
 
     [Fact]

@@ -53,7 +53,7 @@ public class SubVersionTests
     }
 
     [Fact]
-    public void UpdatesAWorkingCopyWhosePathHoldsASpace()
+    public void UpdatesAWorkingCopyWhosePathHoldsASpaceWithoutALogger()
     {
         using var repo = new SvnRepository();
         string neighbour = repo.CheckOut("trunk", "wc");
@@ -62,10 +62,13 @@ public class SubVersionTests
         SvnRepository.Run("svn", "add -q a.txt", neighbour);
         SvnRepository.Run("svn", "commit -q -m a", neighbour);
 
-        var svn = new SubVersion(new SimpleConsoleLogger(), new FileSystem(), wc);
-        svn.UpdateSysFiles("HEAD");
+        var svn = new SubVersion(null, new FileSystem(), wc);
+        // The binaries' server svn://svn is not here, so their exports fail and the update goes on.
+        svn.vUpdate("HEAD", "12.3", SubVersion.PlatformType.X64);
         Assert.Equal(2, svn.Revision);
         Assert.Equal("1", File.ReadAllText(Path.Combine(wc, "a.txt")));
+        svn.UpdateSysFiles("HEAD");
+        Assert.Equal(new[] { "a.txt" }, svn.GetNewFiles(new SimpleConsoleLogger(), "1", "HEAD"));
     }
 
     [Fact]

@@ -91,9 +91,8 @@ namespace ClrLib.SVN.Impl
 
         public bool isTrunk()
         {
-            // This check is case-sensitive, unlike BranchName. For "Trunk", BranchName gives
-            // "trunk" but isTrunk returns false.
-            return m_branchName.Equals("trunk");
+            // Like BranchName, this ignores case, so "Trunk" is trunk too.
+            return m_branchName.ToLower() == "trunk";
         }
 
         public Commit getCommit(string revision)

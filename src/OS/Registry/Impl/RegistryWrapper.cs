@@ -40,7 +40,10 @@ namespace ClrLib.OS.Registry.Impl
 
         public bool RegistryFromViewExists(RegistryView regView, string registryKey)
         {
-            return GetRegistryKeyFromView(regView, registryKey) != null;
+            using (RegistryKey key = GetRegistryKeyFromView(regView, registryKey))
+            {
+                return key != null;
+            }
         }
 
         /// <summary>
@@ -67,7 +70,10 @@ namespace ClrLib.OS.Registry.Impl
 
                 if (subItemRegistry != null)
                 {
-                    installedLocationValue = subItemRegistry.GetValue(keyName);
+                    using (subItemRegistry)
+                    {
+                        installedLocationValue = subItemRegistry.GetValue(keyName);
+                    }
                 }
 
                 // The 32-bit view is tried only when the key is missing in the 64-bit view, not
@@ -80,7 +86,10 @@ namespace ClrLib.OS.Registry.Impl
 
                     if (subItemRegistry != null)
                     {
-                        installedLocationValue = subItemRegistry.GetValue(keyName);
+                        using (subItemRegistry)
+                        {
+                            installedLocationValue = subItemRegistry.GetValue(keyName);
+                        }
                     }
                 }
             }
