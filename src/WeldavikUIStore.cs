@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows;
 using System.Windows.Forms;
@@ -18,10 +19,20 @@ namespace ClrLib
 
             if (File.Exists(m_filePath))
             {
-                using (FileStream s = new FileStream(m_filePath, FileMode.Open))
+                try
                 {
-                    BinaryFormatter formatter = new BinaryFormatter();
-                    m_dict = (Dictionary<string, Object>)formatter.Deserialize(s);
+                    using (FileStream s = new FileStream(m_filePath, FileMode.Open))
+                    {
+                        BinaryFormatter formatter = new BinaryFormatter();
+                        formatter.Binder = new StoredTypesBinder();
+                        m_dict = (Dictionary<string, Object>)formatter.Deserialize(s);
+                    }
+                }
+                catch (SerializationException)
+                {
+                    // A truncated or damaged file, or one holding types that the store does not
+                    // keep, gives an empty store.
+                    m_dict = new Dictionary<string, Object>();
                 }
             }
             else
@@ -71,9 +82,11 @@ namespace ClrLib
 
             var location = (Get(name + "Location", form.Location) as System.Drawing.Point?).Value;
 
-            if (location.X + form.Width > 0)
+            // The form is placed there only when part of it lies on the screens.
+            System.Drawing.Rectangle screens = SystemInformation.VirtualScreen;
+            if (location.X + form.Width > screens.Left && location.Y + form.Height > screens.Top)
             {
-                if (location.X < SystemInformation.VirtualScreen.Width)
+                if (location.X < screens.Right && location.Y < screens.Bottom)
                 {
                     form.Location = location;
                     // A stored location also keeps Windows Forms from placing the form anew.
@@ -110,6 +123,30 @@ namespace ClrLib
             moveWindowIntoScreenBoundariesIfOutside(window);
             
             return true;
+        }
+
+        /// <summary>
+        /// Lets the file name only the types that the store writes: its dictionary and form
+        /// locations. Numbers, text and dates are written plainly and need no type. Any other
+        /// type is refused before an object of it is made.
+        /// </summary>
+        private sealed class StoredTypesBinder : SerializationBinder
+        {
+            private static readonly Type[] s_storedTypes =
+            {
+                typeof(Dictionary<string, Object>), typeof(KeyValuePair<string, Object>),
+                EqualityComparer<string>.Default.GetType(), typeof(System.Drawing.Point)
+            };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName);
+                if (Array.IndexOf(s_storedTypes, type) < 0)
+                {
+                    throw new SerializationException("The UI store does not keep values of type " + typeName + ".");
+                }
+                return type;
+            }
         }
 
         private void moveWindowIntoScreenBoundariesIfOutside(Window window)

@@ -267,9 +267,10 @@ namespace ClrLib.ContentMapper
                         string sSearchPartOfText = sSearchText.Substring(nEnd + 1, nStart - nEnd - 1);
                         //add to list
                         s_splitStrings.Add(sSearchPartOfText.ToLower());
-                        //remove searchkey from searchstring
+                        //remove searchkey between its quotes from searchstring; the same text
+                        //elsewhere stays
                         if (sSearchPartOfText.Length > 0)
-                            sSearchText = sSearchText.Replace(sSearchPartOfText, "");
+                            sSearchText = sSearchText.Remove(nEnd + 1, sSearchPartOfText.Length);
                         // search next opening quote
                         nEnd = sSearchText.IndexOf('"', nEnd + 2);
    

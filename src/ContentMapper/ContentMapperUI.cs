@@ -115,6 +115,10 @@ namespace ClrLib.ContentMapper
                     {
                         m_pbPreview.ImageLocation = sPreview;
                     }
+                    else
+                    {
+                        m_pbPreview.ImageLocation = null;
+                    }
                 }
                 else
                 {
@@ -191,6 +195,15 @@ namespace ClrLib.ContentMapper
                 List<IContent> currentContent = m_sourceNode.Tag as List<IContent>;
                 List<IContent> newContent = node.Tag as List<IContent>;
                 int iIndex = 0;
+                DataGridViewSelectedRowCollection rows = e.Data.GetData(typeof(DataGridViewSelectedRowCollection)) as DataGridViewSelectedRowCollection;
+
+                // A drop of anything but grid rows, or of rows from a node without a list,
+                // changes nothing.
+                if (rows == null || currentContent == null)
+                {
+                    vTvFilter_DragLeave(sender, e);
+                    return;
+                }
 
                 if (newContent == null)
                 {
@@ -200,8 +213,6 @@ namespace ClrLib.ContentMapper
                 {
                     iIndex = newContent.Count;
                 }
-
-                DataGridViewSelectedRowCollection rows = e.Data.GetData(typeof(DataGridViewSelectedRowCollection)) as DataGridViewSelectedRowCollection;
 
                 // When every shown row is dragged, the source list is cleared in one step instead
                 // of removing items one by one.
@@ -306,17 +317,18 @@ namespace ClrLib.ContentMapper
 
         private string getImportFile()
         {
-            OpenFileDialog dlg = new OpenFileDialog();
-
-            if (ImportFileFilter != "")
+            using (OpenFileDialog dlg = new OpenFileDialog())
             {
-                dlg.Filter = ImportFileFilter;
+                if (ImportFileFilter != "")
+                {
+                    dlg.Filter = ImportFileFilter;
+                }
+                if (dlg.ShowDialog() == DialogResult.OK)
+                {
+                    return dlg.FileName;
+                }
+                return null;
             }
-            if (dlg.ShowDialog() == DialogResult.OK)
-            {
-                return dlg.FileName;
-            }
-            return null;
         }
 
         private void vBnOK_Click(object sender, EventArgs e)

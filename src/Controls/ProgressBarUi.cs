@@ -119,7 +119,14 @@ namespace ClrLib.Controls
 
 		private void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
-			// This runs on the UI thread after DoWork ends, whether it finished or threw.
+			// This runs on the UI thread after DoWork ends, whether it finished or threw. A work
+			// step that threw skips the post-work, and the dialog reports Abort.
+			if (e.Error != null)
+			{
+				DialogResult = DialogResult.Abort;
+				Close();
+				return;
+			}
 			Controller.vDoPostWork();
 			DialogResult = DialogResult.OK;
 			Close();

@@ -59,6 +59,7 @@ public class ContentTests
         Assert.True(content.boQuery("p-1", "pipe  copper", "acme"));
         Assert.True(content.boQuery("", "\"pipe 15\"", ""));
         Assert.False(content.boQuery("", "\"copper 15\"", ""));
+        Assert.True(content.boQuery("", "pipe \"pipe\"", ""));
         Assert.False(content.boQuery("", "pipe steel", ""));
         Assert.False(content.boQuery("", "", "other"));
     }

@@ -1,4 +1,5 @@
 using System.Resources;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using ClrLib;
 using ClrLib.Controls;
@@ -94,10 +95,16 @@ public class DialogTests
     private class Steps : IProgressBarController
     {
         public readonly List<string> Calls = new List<string>();
+        public bool FailsAtSecondStep;
         public int NrStepsTotal => 3;
         public int NrStepsDone { get; private set; }
         public void vDoPreWork() => Calls.Add("pre");
-        public void vDoWorkStep() { Calls.Add("step"); NrStepsDone++; }
+        public void vDoWorkStep()
+        {
+            if (FailsAtSecondStep && NrStepsDone == 1) throw new IOException("disk full");
+            Calls.Add("step");
+            NrStepsDone++;
+        }
         public void vDoPostWork() => Calls.Add("post");
         public string sGetTextStep(int indexCurrentWorkPiece) => "Step " + indexCurrentWorkPiece;
     }
@@ -114,6 +121,12 @@ public class DialogTests
             Assert.Equal("Step 2", Ui.Find<Label>(progress, "lbStatus").Text);
             Assert.Equal(3, Ui.Find<ProgressBar>(progress, "pbProgress").Value);
             Assert.Equal("Updating", progress.Text);
+
+            // A step that throws ends the work: no post-work, and the dialog does not report OK.
+            var failing = new Steps { FailsAtSecondStep = true };
+            using var stopped = new ProgressBarUi("Updating") { Controller = failing };
+            Assert.Equal(DialogResult.Abort, stopped.ShowDialog());
+            Assert.Equal(new[] { "pre", "step" }, failing.Calls);
         });
     }
 
@@ -145,6 +158,18 @@ public class DialogTests
             using var offScreen = new Form { StartPosition = FormStartPosition.Manual, Location = new System.Drawing.Point(7, 8) };
             reloaded.LoadFormData(offScreen);
             Assert.Equal(new System.Drawing.Point(7, 8), offScreen.Location);
+
+            // A file cut short, or one naming a type that the store does not write, gives an
+            // empty store.
+            string file = Path.Combine(dir.Path, "moduistore.dat");
+            byte[] saved = File.ReadAllBytes(file);
+            File.WriteAllBytes(file, saved.Take(saved.Length / 2).ToArray());
+            Assert.Equal("none", new WeldavikUIStore(dir.Path).Get("last", "none"));
+            using (var stream = File.Create(file))
+            {
+                new BinaryFormatter().Serialize(stream, new Dictionary<string, object> { { "last", new Version(1, 2) } });
+            }
+            Assert.Equal("none", new WeldavikUIStore(dir.Path).Get("last", "none"));
         });
     }
 

@@ -152,6 +152,11 @@ public class MapperTests
                 Select(grid, 0, 1);
                 DragSelectedRowsOnto(form, tree, grid, tree.Nodes[0]);
                 Assert.Equal(new[] { "P2", "F1" }, ((List<IContent>)tree.Nodes[0].Tag).Select(c => c.sId));
+
+                // A drag from a node that has no list yet moves nothing.
+                tree.SelectedNode = tree.Nodes[0].Nodes[1];
+                DragSelectedRowsOnto(form, tree, grid, tree.Nodes[0]);
+                Assert.Null(tree.Nodes[0].Nodes[1].Tag);
                 form.Close();
             });
 
