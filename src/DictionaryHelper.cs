@@ -11,7 +11,8 @@ namespace ClrLib
             for (int i = 0; i < inputData.Length; i++)
             {
                 string[] arrayPair = inputData[i].Split(new[] { '=' }, 2);
-                dictionaryEnvVars[arrayPair[0]] = arrayPair[1];
+                // An entry without '=' is a name with an empty value.
+                dictionaryEnvVars[arrayPair[0]] = arrayPair.Length > 1 ? arrayPair[1] : "";
             }
             return dictionaryEnvVars;
         }

@@ -47,7 +47,7 @@ namespace ClrLib
 
         public string sGetDirectoryInSysFoldersForFile(string fileName)
         {
-            return SysPath.FirstOrDefault(sysDir => File.Exists(Path.Combine(sysDir, fileName)));
+            return SysPath.FirstOrDefault(sysDir => m_fileSystem.Exists(Path.Combine(sysDir, fileName)));
         }
     }
 }

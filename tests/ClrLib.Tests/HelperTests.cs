@@ -22,8 +22,8 @@ public class HelperTests
     [Fact]
     public void SmallHelpers()
     {
-        var pairs = DictionaryHelper.DictionaryFromArray(new[] { "PATH=/bin", "HOME=/root", "PATH=/usr/bin", "JAVA_OPTS=-Dx=1 -Dy=2" });
-        Assert.Equal(new Dictionary<string, string> { { "PATH", "/usr/bin" }, { "HOME", "/root" }, { "JAVA_OPTS", "-Dx=1 -Dy=2" } }, pairs);
+        var pairs = DictionaryHelper.DictionaryFromArray(new[] { "PATH=/bin", "HOME=/root", "PATH=/usr/bin", "JAVA_OPTS=-Dx=1 -Dy=2", "DEBUG" });
+        Assert.Equal(new Dictionary<string, string> { { "PATH", "/usr/bin" }, { "HOME", "/root" }, { "JAVA_OPTS", "-Dx=1 -Dy=2" }, { "DEBUG", "" } }, pairs);
         Assert.Equal(1, new DateTime(2024, 1, 31).MonthDifference(new DateTime(2024, 2, 1)));
         Assert.Equal(-13, new DateTime(2024, 3, 1).MonthDifference(new DateTime(2023, 2, 28)));
         Assert.True("Weldavik".Contains("DAV", StringComparison.OrdinalIgnoreCase));
