@@ -91,8 +91,8 @@ namespace ClrLib.SVN.Impl
 
         public bool isTrunk()
         {
-            // Like BranchName, this ignores case, so "Trunk" is trunk too.
-            return m_branchName.ToLower() == "trunk";
+            // Read from BranchName, so "Trunk" is trunk too.
+            return BranchName == "trunk";
         }
 
         public Commit getCommit(string revision)
