@@ -37,12 +37,8 @@ namespace ClrLib
         [DllImport("user32.dll")]
         internal static extern IntPtr SendMessage(IntPtr hWnd, Int32 Msg, IntPtr wParam, IntPtr lParam);
 
-        /// <summary>
-        /// Despite the A suffix, this binds to the wide entry point FindWindowW, as its strings are
-        /// passed with CharSet.Unicode.
-        /// </summary>
         [DllImport("user32.dll", CharSet = CharSet.Unicode, EntryPoint = "FindWindowW")]
-        internal static extern IntPtr FindWindowA(string lpClassName, string lpWindowName);
+        internal static extern IntPtr FindWindow(string lpClassName, string lpWindowName);
 
         [DllImport("user32.dll")]
         internal static extern IntPtr GetWindow(IntPtr hwnd, Int32 wCmd);

@@ -159,12 +159,12 @@ namespace ClrLib
         private void vExportExePdb(string sPathServer, string sProduct, string sPathLocal, string sExePdbVersion, bool boPrerel, string sRevision, PlatformType platformType)
         {
             string sPrerel = "";
-            string sPrerel2 = "";
+            string sPrerelFolder = "";
 
             if (boPrerel)
             {
                 sPrerel = "Prerel/";
-                sPrerel2 = "\\Prerel";
+                sPrerelFolder = "\\Prerel";
             }
 
             string sBranch = "trunk";
@@ -188,7 +188,7 @@ namespace ClrLib
             if (platformType == PlatformType.X64)
                 binDir = "x64";
 
-            string command = "export" + " -r " + sRevision + " " + @"svn://svn/" + sExePdbVersion + sPathServer + "ExePdb" + binDir + "/" + sBranch + "/" + sPrerel + sProduct + ".exe" + " \"" + LocalPath + "\\" + sPathLocal + "\\Std\\Exe" + sPrerel2 + "\" --force";
+            string command = "export" + " -r " + sRevision + " " + @"svn://svn/" + sExePdbVersion + sPathServer + "ExePdb" + binDir + "/" + sBranch + "/" + sPrerel + sProduct + ".exe" + " \"" + LocalPath + "\\" + sPathLocal + "\\Std\\Exe" + sPrerelFolder + "\" --force";
             if (m_logger != null && m_logger.IsDebugEnabled())
                 m_logger.Debug(command);
 
@@ -214,7 +214,7 @@ namespace ClrLib
         {
             // A non-numeric start such as "HEAD" is passed through unchanged; a number is advanced
             // by one so the start revision's own changes are left out.
-            bool sucess = true;
+            bool success = true;
             int from = 0;
             try
             {
@@ -222,15 +222,15 @@ namespace ClrLib
             }
             catch (FormatException)
             {
-                sucess = false;
+                success = false;
             }
 
-            if (sucess)
+            if (success)
             {
                 fromRevision = Convert.ToString(from + 1);
             }
 
-            List<string> m_sPaths = new List<string>();
+            List<string> paths = new List<string>();
             string cmd = "log -v -r " + fromRevision + ":" + toRevision + " \"" + LocalPath + "\"";
             if (logger.IsDebugEnabled())
             {
@@ -277,9 +277,9 @@ namespace ClrLib
                         else
                         {
                             // Keeps each file once, in the order first seen in the log.
-                            if (path != null && !m_sPaths.Contains(path))
+                            if (path != null && !paths.Contains(path))
                             {
-                                m_sPaths.Add(path);
+                                paths.Add(path);
                             }
                         }
                     }
@@ -290,22 +290,22 @@ namespace ClrLib
             // matching is plain substring, applied in the order renames were found.
             foreach (KeyValuePair<string, string> folder in folders)
             {
-                for (int i = 0; i < m_sPaths.Count; i++)
+                for (int i = 0; i < paths.Count; i++)
                 {
                     // A source path that sPathFromLine could not read (null) renames nothing.
-                    if (folder.Key != null && m_sPaths[i].Contains(folder.Key))
+                    if (folder.Key != null && paths[i].Contains(folder.Key))
                     {
-                        logger.Info("Renamed from " + m_sPaths[i]);
-                        m_sPaths[i] = m_sPaths[i].Replace(folder.Key, folder.Value);
-                        logger.Info("to " + m_sPaths[i]);
+                        logger.Info("Renamed from " + paths[i]);
+                        paths[i] = paths[i].Replace(folder.Key, folder.Value);
+                        logger.Info("to " + paths[i]);
                     }
                 }
             }
 
             if (logger != null && logger.IsDebugEnabled())
-                logger.Debug("Number of files: " + m_sPaths.Count);
+                logger.Debug("Number of files: " + paths.Count);
 
-            return m_sPaths;
+            return paths;
         }
 
         [Serializable()]
@@ -520,7 +520,7 @@ namespace ClrLib
                 startindex = 6;
             }
 
-            int index;
+            int length;
             // A line with no path below the branch folder ("A /trunk", "A /branches") gives null.
             int start = startindex <= line.Length ? line.IndexOf("/", startindex) + 1 : 0;
             if (start == 0)
@@ -532,19 +532,19 @@ namespace ClrLib
             if (line.EndsWith(")"))
             {
                 // rename?
-                index = line.LastIndexOf("(") - start;
+                length = line.LastIndexOf("(") - start;
             }
             else
             {
-                index = line.Length - start;
+                length = line.Length - start;
             }
 
             string filename;
             // Returns null when nothing remains after the start position; the path is converted to
             // backslashes.
-            if (index > 0)
+            if (length > 0)
             {
-                filename = line.Substring(start, index).Replace('/', '\\').Trim();
+                filename = line.Substring(start, length).Replace('/', '\\').Trim();
             }
             else
             {

@@ -163,20 +163,20 @@ namespace ClrLib
                 // without an underscore are skipped.
                 foreach (IniFile.Entry entry in weldavikVer.GetValues("Base"))
                 {
-                    string[] d = entry.Key.Split('_');
-                    if (d.Length > 1)
-                        m_compLangs.Add(new ComponentLanguage(d[0].ToUpper(), d[1].ToUpper()));
+                    string[] parts = entry.Key.Split('_');
+                    if (parts.Length > 1)
+                        m_compLangs.Add(new ComponentLanguage(parts[0].ToUpper(), parts[1].ToUpper()));
                 }
             }
         }
 
         public bool IsComponentIncluded(ComponentLanguage compLang)
         {
-            foreach (var d in m_compLangs)
+            foreach (var included in m_compLangs)
             {
                 // Comparison ignores case on both sides, so the caller's casing does not matter.
-                if (d.Component.ToUpper() == compLang.Component.ToUpper() &&
-                    d.Language.ToUpper() == compLang.Language.ToUpper())
+                if (included.Component.ToUpper() == compLang.Component.ToUpper() &&
+                    included.Language.ToUpper() == compLang.Language.ToUpper())
                 {
                     return true;
                 }

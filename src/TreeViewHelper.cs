@@ -17,7 +17,7 @@ namespace ClrLib
             // matches at a later position, so repeated calls step forward.
             m_iNodecounter = 0;
             if (treeNode != null)
-                TraversNodesToSetNodeCounter(tvInnhold.Nodes, treeNode);
+                TraverseNodesToSetNodeCounter(tvInnhold.Nodes, treeNode);
 
             int iPrevNodeCounter = m_iNodecounter;
             m_iNodecounter = 0;
@@ -49,7 +49,7 @@ namespace ClrLib
             return foundNode;
         }
 
-        private static TreeNode TraversNodesToSetNodeCounter(TreeNodeCollection nodes, TreeNode nodeToFind)
+        private static TreeNode TraverseNodesToSetNodeCounter(TreeNodeCollection nodes, TreeNode nodeToFind)
         {
             TreeNode foundNode = null;
 
@@ -63,7 +63,7 @@ namespace ClrLib
 
                 if (aNode.Nodes.Count > 0)
                 {
-                    foundNode = TraversNodesToSetNodeCounter(aNode.Nodes, nodeToFind);
+                    foundNode = TraverseNodesToSetNodeCounter(aNode.Nodes, nodeToFind);
                     if (foundNode != null)
                         return foundNode;
                 }

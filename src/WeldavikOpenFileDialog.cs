@@ -4,19 +4,19 @@ namespace ClrLib;
 
 public class WeldavikOpenFileDialog : IWeldavikOpenFileDialog, IDisposable
 {
-    private OpenFileDialog m_sfd = new OpenFileDialog();
+    private OpenFileDialog m_ofd = new OpenFileDialog();
 
-    public virtual string DefaultExt { get => m_sfd.DefaultExt; set => m_sfd.DefaultExt = value; }
-    public virtual string Filter { get => m_sfd.Filter; set => m_sfd.Filter = value; }
-    public virtual string FileName { get => m_sfd.FileName; set => m_sfd.FileName = value; }
+    public virtual string DefaultExt { get => m_ofd.DefaultExt; set => m_ofd.DefaultExt = value; }
+    public virtual string Filter { get => m_ofd.Filter; set => m_ofd.Filter = value; }
+    public virtual string FileName { get => m_ofd.FileName; set => m_ofd.FileName = value; }
     /// <summary>
     /// Builds a new list on every read, so changes to it never reach the dialog.
     /// </summary>
-    public virtual IList<string> FileNames => m_sfd.FileNames.ToList();
-    public virtual string InitialDirectory { get => m_sfd.InitialDirectory; set => m_sfd.InitialDirectory = value; }
-    public bool Multiselect { get => m_sfd.Multiselect; set => m_sfd.Multiselect = value; }
-    public bool AddExtension { get => m_sfd.AddExtension; set => m_sfd.AddExtension = value; }
-    public string Title { get => m_sfd.Title; set => m_sfd.Title = value; }
+    public virtual IList<string> FileNames => m_ofd.FileNames.ToList();
+    public virtual string InitialDirectory { get => m_ofd.InitialDirectory; set => m_ofd.InitialDirectory = value; }
+    public bool Multiselect { get => m_ofd.Multiselect; set => m_ofd.Multiselect = value; }
+    public bool AddExtension { get => m_ofd.AddExtension; set => m_ofd.AddExtension = value; }
+    public string Title { get => m_ofd.Title; set => m_ofd.Title = value; }
 
     /// <summary>
     /// Passes false, so the finalizer never disposes the wrapped dialog; only an explicit Dispose
@@ -29,7 +29,7 @@ public class WeldavikOpenFileDialog : IWeldavikOpenFileDialog, IDisposable
 
     public virtual DialogResult ShowDialog()
     {
-        return m_sfd.ShowDialog();
+        return m_ofd.ShowDialog();
     }
 
     public void Dispose()
@@ -40,12 +40,12 @@ public class WeldavikOpenFileDialog : IWeldavikOpenFileDialog, IDisposable
 
     protected virtual void Dispose(bool disposing)
     {
-        if (disposing && m_sfd != null)
+        if (disposing && m_ofd != null)
         {
-            m_sfd.Dispose();
+            m_ofd.Dispose();
             // Clearing the field makes repeated Dispose calls no-ops, but every property then
             // throws NullReferenceException.
-            m_sfd = null;
+            m_ofd = null;
         }
     }
 }

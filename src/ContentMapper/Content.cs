@@ -247,47 +247,46 @@ namespace ClrLib.ContentMapper
         private bool boQuery(string sFieldText, string sSearchText)
         {
             // list with all searchkeys
-            List<string> s_splitStrings = new List<string>();
+            List<string> splitStrings = new List<string>();
 
-            int nStart = 0;
-            // nEnd holds the position of an opening quote and nStart the closing one.
-            int nEnd   = sSearchText.IndexOf('"', nStart);
+            int nCloseQuote = 0;
+            int nOpenQuote = sSearchText.IndexOf('"', nCloseQuote);
 
             //Go trough all searchkeys in quotes
-            while (nEnd >= 0)
+            while (nOpenQuote >= 0)
             {
                 //search only if not the last letter
-                if (nEnd < sSearchText.Length - 1)
+                if (nOpenQuote < sSearchText.Length - 1)
                 {
                     //search ending quote
-                    nStart = sSearchText.IndexOf('"', nEnd+1);
-                    if (nStart >= 0)
+                    nCloseQuote = sSearchText.IndexOf('"', nOpenQuote+1);
+                    if (nCloseQuote >= 0)
                     {
                         //key term in quotes
-                        string sSearchPartOfText = sSearchText.Substring(nEnd + 1, nStart - nEnd - 1);
+                        string sSearchPartOfText = sSearchText.Substring(nOpenQuote + 1, nCloseQuote - nOpenQuote - 1);
                         //add to list
-                        s_splitStrings.Add(sSearchPartOfText.ToLower());
+                        splitStrings.Add(sSearchPartOfText.ToLower());
                         //remove searchkey between its quotes from searchstring; the same text
                         //elsewhere stays
                         if (sSearchPartOfText.Length > 0)
-                            sSearchText = sSearchText.Remove(nEnd + 1, sSearchPartOfText.Length);
+                            sSearchText = sSearchText.Remove(nOpenQuote + 1, sSearchPartOfText.Length);
                         // search next opening quote
-                        nEnd = sSearchText.IndexOf('"', nEnd + 2);
+                        nOpenQuote = sSearchText.IndexOf('"', nOpenQuote + 2);
    
                     }
-                    else nEnd = -1;
+                    else nOpenQuote = -1;
                 }
-                else nEnd = -1;
+                else nOpenQuote = -1;
 
             }
             //Remove the search quotes
             sSearchText = sSearchText.Replace("\"", "");
 
             //add the remainder wit space separated words to searchkeys
-            s_splitStrings.AddRange(sSearchText.ToLower().Split(' '));
+            splitStrings.AddRange(sSearchText.ToLower().Split(' '));
 
             //go trough all searchkeys and check if included in corresponding field
-            foreach (string sSearchKey in s_splitStrings)
+            foreach (string sSearchKey in splitStrings)
             {
                 // Blank keys from double spaces are skipped rather than failing the match.
                 if (!string.IsNullOrWhiteSpace(sSearchKey) && !sFieldText.ToLower().Contains(sSearchKey))

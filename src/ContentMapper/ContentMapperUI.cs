@@ -56,7 +56,7 @@ namespace ClrLib.ContentMapper
             m_tvFilter.AllowDrop = true;
             m_dgvContents.AllowDrop = true;
             m_dgvContents.MouseDown += new MouseEventHandler(vDgvProducts_MouseDown);
-            m_dgvContents.DragOver += new DragEventHandler(vLibProducts_DragOver);
+            m_dgvContents.DragOver += new DragEventHandler(vDgvProducts_DragOver);
             m_tvFilter.DragEnter += new DragEventHandler(vTvFilter_DragEnter);
             m_tvFilter.DragDrop += new DragEventHandler(vTvFilter_DragDrop);
             m_tvFilter.DragOver += new DragEventHandler(vTvFilter_DragOver);
@@ -263,7 +263,7 @@ namespace ClrLib.ContentMapper
             e.Effect = DragDropEffects.Move;
         }
 
-        private void vLibProducts_DragOver(object sender, DragEventArgs e)
+        private void vDgvProducts_DragOver(object sender, DragEventArgs e)
         {
             e.Effect = DragDropEffects.Move;
         }
@@ -290,9 +290,9 @@ namespace ClrLib.ContentMapper
 
         private void vImport_Click(object sender, EventArgs e)
         {
-            string s = getImportFile();
+            string sImportFile = getImportFile();
 
-            if (s == null)
+            if (sImportFile == null)
             {
                 return;
             }
@@ -302,7 +302,7 @@ namespace ClrLib.ContentMapper
                 m_tvFilter.SelectedNode.Tag = new List<IContent>();
             }
             List<IContent> main_content = m_tvFilter.SelectedNode.Tag as List<IContent>;
-            main_content.AddRange(ContentMapperCtrl.ImportContents(s));
+            main_content.AddRange(ContentMapperCtrl.ImportContents(sImportFile));
 
 			if (main_content.Count > 0)
 			{

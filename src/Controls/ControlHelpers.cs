@@ -8,27 +8,27 @@ namespace ClrLib.Controls
 		//Methode gibt alle Texte einer Form zurück
 		public static List<string> getAllTexts(Form ui)
 		{
-			List<string> texte = new List<string>();
+			List<string> texts = new List<string>();
 			foreach (Control control in ui.Controls)
 			{
 
 				if (control.Text != "")
 				{
-					texte.Add(control.Text);
+					texts.Add(control.Text);
 				}
 
 				// Adds the texts of all descendants, each below its children, after the top-level
 				// control's own text.
-				foreach (Control control2 in GetAllTextBoxControls(control))
+				foreach (Control descendant in GetAllTextBoxControls(control))
 				{
-					if (control2.Text != "")
+					if (descendant.Text != "")
 					{
-						texte.Add(control2.Text);
+						texts.Add(descendant.Text);
 					}
 				}
 
 			}                        
-			return texte;
+			return texts;
 		}
 
 		/// <summary>

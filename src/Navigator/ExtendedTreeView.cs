@@ -126,9 +126,9 @@ namespace Navigator {
                     int pos = sCode.IndexOf(" ");
                     if (pos != -1) { sCode = sCode.Substring(0, pos); }
 
-                    TreeNode[] fatherNodes = m_tvTree.Nodes.Find(sCode, true);
-                    if (fatherNodes.Length > 0) {
-                        m_tvTree.SelectedNode = fatherNodes[0];
+                    TreeNode[] foundNodes = m_tvTree.Nodes.Find(sCode, true);
+                    if (foundNodes.Length > 0) {
+                        m_tvTree.SelectedNode = foundNodes[0];
                     }
                 }
         }
