@@ -194,7 +194,7 @@ namespace ClrLib
 
             string result = executeSvnCommand(command);
 
-            System.Console.WriteLine(result);
+            Console.WriteLine(result);
         }
 
         [PermissionSetAttribute(SecurityAction.LinkDemand, Name = "FullTrust")]
@@ -277,7 +277,7 @@ namespace ClrLib
                         else
                         {
                             // Keeps each file once, in the order first seen in the log.
-                            if (path != null && !paths.Contains(path))
+                            if (!paths.Contains(path))
                             {
                                 paths.Add(path);
                             }
@@ -309,7 +309,7 @@ namespace ClrLib
         }
 
         [Serializable()]
-        public class SubversionException : System.Exception
+        public class SubversionException : Exception
         {
             public SubversionException(string sMessage) : base(sMessage) { }
         }
@@ -331,7 +331,7 @@ namespace ClrLib
             Match match_DTS = Regex.Match(sRevision, @"{([0-9]{2}):([0-9]{2}):([0-9]{2}).([0-9]{6})}");
             Match match_DDTT = Regex.Match(sRevision, @"{""([0-9]{4})-([0-9]{2})-([0-9]{2}) ([0-9]{2}):([0-9]{2})""}");
 
-            return match_HCBW.Success || match_R.Success || match_R.Success || match_D.Success
+            return match_HCBW.Success || match_R.Success || match_D.Success
                 || match_DT.Success || match_DTS.Success || match_DDTT.Success;
         }
 
@@ -351,8 +351,8 @@ namespace ClrLib
                 int hour = Convert.ToInt32(revisionInfoOutput.Substring(index + 11, 2));
                 int minute = Convert.ToInt32(revisionInfoOutput.Substring(index + 14, 2));
                 int second = Convert.ToInt32(revisionInfoOutput.Substring(index + 17, 2));
-                return new System.DateTime(year, month, day,
-                                           hour, minute, second);
+                return new DateTime(year, month, day,
+                                    hour, minute, second);
             }
             catch
             {
@@ -456,7 +456,7 @@ namespace ClrLib
         [PermissionSetAttribute(SecurityAction.LinkDemand, Name = "FullTrust")]
         private void vGetAddressFromLocalPath()
         {
-            System.Console.Out.WriteLine(LocalPathSourroundedWithQuotes);
+            Console.Out.WriteLine(LocalPathSourroundedWithQuotes);
             string sRevOutputStr = executeInfoCommand();
 
             string strToFind = "URL:";
@@ -498,7 +498,7 @@ namespace ClrLib
             }
             catch (Exception e)
             {
-                System.Console.Out.WriteLine(e.ToString());
+                Console.Out.WriteLine(e.ToString());
                 return false;
             }
 

@@ -109,7 +109,7 @@ namespace ClrLib
                 }
                 proc.Start();
             }
-            catch (System.Exception e)
+            catch (Exception e)
             {
                 MessageBox.Show(e.Message);
             }
@@ -132,7 +132,7 @@ namespace ClrLib
             {
                 if (p.MainWindowHandle == WeldavikAppWindowHandle)//og mainprosessen selv
                 {
-                    System.Threading.Thread.Sleep(500);
+                    Thread.Sleep(500);
                     p.CloseMainWindow();
                 }
             }
@@ -160,17 +160,10 @@ namespace ClrLib
         [PermissionSet(SecurityAction.LinkDemand, Name = "FullTrust")]
         public static bool IsRunning()
         {
-            bool boIsRunning = false;
-            Process[] allProcesses = Process.GetProcessesByName(ProcessName);
-            for (int i = 0; i < allProcesses.Length; i++)
-            {
-                boIsRunning = true;
-                break;
-            }
-            return boIsRunning;
+            return Process.GetProcessesByName(ProcessName).Length != 0;
         }
 
-        [System.Security.Permissions.PermissionSetAttribute(System.Security.Permissions.SecurityAction.LinkDemand, Name = "FullTrust")]
+        [PermissionSet(SecurityAction.LinkDemand, Name = "FullTrust")]
         public static bool IsWebupdateRunning()
         {
             return Process.GetProcessesByName("ddswebupdate").Length != 0 || Process.GetProcessesByName("ddswebupdateinterop").Length != 0;

@@ -30,7 +30,7 @@ namespace ClrLib
                 string sValue = getStringFromResourceManager_safe(sKey);
                 if (sValue != null)
                 {
-                    return sValue.Replace("\\n", System.Environment.NewLine);
+                    return sValue.Replace("\\n", Environment.NewLine);
                 }
             }
             return "";

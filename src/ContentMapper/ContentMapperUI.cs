@@ -52,7 +52,7 @@ namespace ClrLib.ContentMapper
             // header always show sExtraDataText.
             m_lbExtraData.Text = sExtraData.HeaderText = sExtraDataText;
 
-            m_tvFilter.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(vTvFilter_NodeMouseClick);
+            m_tvFilter.NodeMouseClick += new TreeNodeMouseClickEventHandler(vTvFilter_NodeMouseClick);
             m_tvFilter.AllowDrop = true;
             m_dgvContents.AllowDrop = true;
             m_dgvContents.MouseDown += new MouseEventHandler(vDgvProducts_MouseDown);
@@ -158,7 +158,7 @@ namespace ClrLib.ContentMapper
         {
             if (m_targetNode != null)
             {
-                m_targetNode.BackColor = System.Drawing.Color.White;
+                m_targetNode.BackColor = Color.White;
                 m_targetNode = null;
             }
         }
@@ -170,11 +170,11 @@ namespace ClrLib.ContentMapper
             // The old highlight is cleared only when the pointer has moved onto a different node.
             if (m_targetNode != null && tempNode != m_targetNode)
             {
-                m_targetNode.BackColor = System.Drawing.Color.White;
+                m_targetNode.BackColor = Color.White;
             }
             if (tempNode != null)
             {
-                tempNode.BackColor = System.Drawing.Color.LightBlue;
+                tempNode.BackColor = Color.LightBlue;
             }
             m_targetNode = tempNode;
         }
@@ -237,7 +237,7 @@ namespace ClrLib.ContentMapper
                     currentContent.Clear();
                 }
 
-                node.BackColor = System.Drawing.Color.White;
+                node.BackColor = Color.White;
                 m_targetNode = null;
                 // Clearing and then reassigning the same list forces the grid to rebind, so it
                 // shows what is left in the source node. Reassigning the reference alone may not

@@ -112,8 +112,8 @@ namespace ClrLib.Controls
 			// bEvalLink runs on the UI thread during the drag, so a wait cursor shows until it
 			// returns.
 			Cursor.Current = Cursors.WaitCursor;
-			System.Uri uri;
-			if (!System.Uri.TryCreate(urlString, UriKind.Absolute, out uri) || uri.Host != "www.ausschreiben.de")
+			Uri uri;
+			if (!Uri.TryCreate(urlString, UriKind.Absolute, out uri) || uri.Host != "www.ausschreiben.de")
 			{
 				Cursor.Current = Cursors.Default;
 				return false;

@@ -9,8 +9,7 @@ namespace ClrLib.ExtensionMethods
         /// </summary>
         public static int MonthDifference(this DateTime start, DateTime end)
         {
-            var result = (end.Year * 12 + end.Month) - (start.Year * 12 + start.Month);
-            return result;
+            return (end.Year * 12 + end.Month) - (start.Year * 12 + start.Month);
         }
     }
 }

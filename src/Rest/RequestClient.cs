@@ -142,7 +142,7 @@ namespace ClrLib.Rest
             }
             catch (Exception exc)
             {
-                throw new RestCallException($"Call of {queryUri.ToString()} not successful.\n", exc);
+                throw new RestCallException($"Call of {queryUri} not successful.\n", exc);
             }
 
             // On 401, the request is retried once at the URI it was redirected to, with the same
@@ -211,7 +211,7 @@ namespace ClrLib.Rest
             }
             catch (Exception exc)
             {
-                throw new RestCallException($"Call of {queryUri.ToString()} not successful.\n", exc);
+                throw new RestCallException($"Call of {queryUri} not successful.\n", exc);
             }
         }
 
@@ -232,7 +232,7 @@ namespace ClrLib.Rest
             }
             catch (Exception exc)
             {
-                throw new RestCallException($"Call of {queryUri.ToString()} not successful.\n", exc);
+                throw new RestCallException($"Call of {queryUri} not successful.\n", exc);
             }
         }
 
@@ -250,7 +250,7 @@ namespace ClrLib.Rest
             }
             catch (Exception exc)
             {
-                throw new RestCallException($"Call of {queryUri.ToString()} not successful.\n", exc);
+                throw new RestCallException($"Call of {queryUri} not successful.\n", exc);
             }
         }
 

@@ -99,8 +99,8 @@ namespace ClrLib.System_wrappers
             process.StartInfo.CreateNoWindow = true;
             process.StartInfo.RedirectStandardError = true;
             process.StartInfo.RedirectStandardOutput = true;
-            process.StartInfo.StandardErrorEncoding = System.Text.Encoding.UTF8;
-            process.StartInfo.StandardOutputEncoding = System.Text.Encoding.UTF8;
+            process.StartInfo.StandardErrorEncoding = Encoding.UTF8;
+            process.StartInfo.StandardOutputEncoding = Encoding.UTF8;
 
             StringBuilder output = new StringBuilder();
 
@@ -122,8 +122,8 @@ namespace ClrLib.System_wrappers
             process.StartInfo.CreateNoWindow = true;
             process.StartInfo.RedirectStandardError = true;
             process.StartInfo.RedirectStandardOutput = true;
-            process.StartInfo.StandardErrorEncoding = System.Text.Encoding.UTF8;
-            process.StartInfo.StandardOutputEncoding = System.Text.Encoding.UTF8;
+            process.StartInfo.StandardErrorEncoding = Encoding.UTF8;
+            process.StartInfo.StandardOutputEncoding = Encoding.UTF8;
 
             // The final event has null Data, which marks end of stream and is skipped.
             process.OutputDataReceived += (s, e) => { if (e.Data != null) logger.Info(e.Data);};
@@ -141,8 +141,8 @@ namespace ClrLib.System_wrappers
             process.StartInfo.CreateNoWindow = true;
             process.StartInfo.RedirectStandardError = true;
             process.StartInfo.RedirectStandardOutput = true;
-            process.StartInfo.StandardErrorEncoding = System.Text.Encoding.UTF8;
-            process.StartInfo.StandardOutputEncoding = System.Text.Encoding.UTF8;
+            process.StartInfo.StandardErrorEncoding = Encoding.UTF8;
+            process.StartInfo.StandardOutputEncoding = Encoding.UTF8;
 
             // The file is reopened for every line; the null end-of-stream event is skipped.
             process.OutputDataReceived += (s, e) => 

@@ -53,7 +53,7 @@ public class CsvHandler : CsvHandlerInterface
     {
         m_filename = fileName;
 
-        using CsvFileReader reader = new(fileName, m_splitChar, m_quoteChar, System.Text.Encoding.Default);
+        using CsvFileReader reader = new(fileName, m_splitChar, m_quoteChar, Encoding.Default);
         List<CsvRowInterface> rows = new();
         reader.BaseStream.Position = 0;
         reader.DiscardBufferedData();
@@ -110,7 +110,7 @@ public class CsvHandler : CsvHandlerInterface
     /// <param name="fileName"></param>
     public void WriteCsvFile(string? fileName)
     {
-        using CsvFileWriter writer = new(fileName, m_splitChar, m_quoteChar, System.Text.Encoding.Default);
+        using CsvFileWriter writer = new(fileName, m_splitChar, m_quoteChar, Encoding.Default);
 
         foreach (CsvRowInterface row in CsvRows)
         {

@@ -3,7 +3,6 @@ using ClrLib.ExtensionMethods;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Security.Cryptography.X509Certificates;
 
 namespace ClrLib.CSV.Impl;
 
@@ -32,7 +31,7 @@ public class CsvRow : List<string>, CsvRowInterface
     {
         get
         {
-            var ret = string.Join(m_splitChar.ToString() + "", this.ToArray());
+            var ret = string.Join(m_splitChar.ToString(), this.ToArray());
             if (ret.StartsWith(".") && !ret.EndsWith(":"))
                 ret += ":";
             return ret;

@@ -32,8 +32,7 @@ namespace ClrLib.GIT.Impl
             // Environment.NewLine.
             string[] logLines = singleLog.Trim().Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
             
-            // Skips 7 characters, the length of "commit ", when the prefix is still present.
-            int commitIdIndex = logLines[0].StartsWith("commit ")? 7: 0;
+            int commitIdIndex = logLines[0].StartsWith("commit ") ? "commit ".Length : 0;
             string commitId = logLines[0].Substring(commitIdIndex);
             string author = logLines[1].Substring("Author: ".Length).Trim();
             // Assumes lines 1 and 2 are Author and Date; merge commits put a "Merge:" line first,

@@ -174,9 +174,7 @@ namespace ClrLib.GIT.Impl
 
             var log = Execute(command);
 
-            var asRev = GitLogTranslator.TranslateSingleLogToRevision(log);
-
-            return asRev;
+            return GitLogTranslator.TranslateSingleLogToRevision(log);
         }
 
         public IList<IGitCommit> GetAllCommits()
@@ -193,9 +191,7 @@ namespace ClrLib.GIT.Impl
             catch (Exception)
             { }
 
-            var allRevisions = GitLogTranslator.TranslateLog(allLogs);
-
-            return allRevisions;
+            return GitLogTranslator.TranslateLog(allLogs);
         }
 
         public void ResetTo(string commitId)

@@ -10,7 +10,7 @@ namespace ClrLib.OS.Impl
     {
         public bool Is64Bit()
         {
-            return System.Environment.Is64BitOperatingSystem;
+            return Environment.Is64BitOperatingSystem;
         }
 
         public string GetName()
