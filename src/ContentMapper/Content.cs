@@ -131,9 +131,9 @@ namespace ClrLib.ContentMapper
         }
 
         /// <summary>
-        /// Construktor filled by XTML element with content
+        /// Construktor filled by XML element with content
         /// </summary>
-        /// <param name="xml">fill information by xtml element</param>
+        /// <param name="xml">fill information by XML element</param>
         public Content(XElement xml)
         {
             sId          = getContentValue(xml.Attribute("Id"));
@@ -198,7 +198,7 @@ namespace ClrLib.ContentMapper
         /// <summary>
         /// Legacy - represent content by a xml element 
         /// </summary>
-        /// <returns>Xtml element representing the content</returns>
+        /// <returns>XML element representing the content</returns>
         public XElement ToXml()
         {
             // Element names match those read by the XElement constructor, so a record survives

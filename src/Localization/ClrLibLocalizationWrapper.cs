@@ -27,7 +27,7 @@ namespace ClrLib.Localization
         /// <summary>
         /// Gets the localized text for the given stringId.
         /// </summary>
-        /// <param name="stringId">The string id to find the text in the XSLIFF files for.</param>
+        /// <param name="stringId">The string id to find the text in the XLIFF files for.</param>
         /// <returns>The text with the given id.</returns>
         public string Localize(string stringId)
         {

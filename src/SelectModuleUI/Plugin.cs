@@ -3,7 +3,7 @@ using System;
 namespace ClrLib.SelectModuleUI
 {
     /// <summary>
-    /// IPluigin implementation for mapping classes
+    /// IPlugin implementation for mapping classes
     /// </summary>
     public class Plugin : IPlugin
     {
