@@ -44,13 +44,13 @@ namespace ClrLib.ContentMapper
             this.m_dgvContents = new System.Windows.Forms.DataGridView();
             this.sExtraData = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.m_cmsMenuDgv = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.rEMOVEToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.m_tsmiRemove = new System.Windows.Forms.ToolStripMenuItem();
             this.m_bnSearch = new System.Windows.Forms.Button();
             this.m_tbSearchId = new System.Windows.Forms.TextBox();
             this.m_tbSearchDescription = new System.Windows.Forms.TextBox();
             this.m_tbSearchExtraData = new System.Windows.Forms.TextBox();
-            this.label1 = new System.Windows.Forms.Label();
-            this.label2 = new System.Windows.Forms.Label();
+            this.m_lbSearchId = new System.Windows.Forms.Label();
+            this.m_lbSearchDescription = new System.Windows.Forms.Label();
             this.m_lbExtraData = new System.Windows.Forms.Label();
             this.m_bnImport = new System.Windows.Forms.Button();
             this.idDataGridViewTextBoxColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -159,16 +159,16 @@ namespace ClrLib.ContentMapper
             // m_cmsMenuDgv
             // 
             this.m_cmsMenuDgv.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.rEMOVEToolStripMenuItem});
+            this.m_tsmiRemove});
             this.m_cmsMenuDgv.Name = "m_cmsMenuDgv";
             this.m_cmsMenuDgv.Size = new System.Drawing.Size(121, 26);
             // 
-            // rEMOVEToolStripMenuItem
+            // m_tsmiRemove
             // 
-            this.rEMOVEToolStripMenuItem.Name = "rEMOVEToolStripMenuItem";
-            this.rEMOVEToolStripMenuItem.Size = new System.Drawing.Size(120, 22);
-            this.rEMOVEToolStripMenuItem.Text = "REMOVE";
-            this.rEMOVEToolStripMenuItem.Click += new System.EventHandler(this.vTsmiRemove);
+            this.m_tsmiRemove.Name = "m_tsmiRemove";
+            this.m_tsmiRemove.Size = new System.Drawing.Size(120, 22);
+            this.m_tsmiRemove.Text = "REMOVE";
+            this.m_tsmiRemove.Click += new System.EventHandler(this.vTsmiRemove);
             // 
             // m_bnSearch
             // 
@@ -208,23 +208,23 @@ namespace ClrLib.ContentMapper
             this.m_tbSearchExtraData.Size = new System.Drawing.Size(278, 20);
             this.m_tbSearchExtraData.TabIndex = 18;
             // 
-            // label1
+            // m_lbSearchId
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(249, 12);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(18, 13);
-            this.label1.TabIndex = 19;
-            this.label1.Text = "ID";
+            this.m_lbSearchId.AutoSize = true;
+            this.m_lbSearchId.Location = new System.Drawing.Point(249, 12);
+            this.m_lbSearchId.Name = "m_lbSearchId";
+            this.m_lbSearchId.Size = new System.Drawing.Size(18, 13);
+            this.m_lbSearchId.TabIndex = 19;
+            this.m_lbSearchId.Text = "ID";
             // 
-            // label2
+            // m_lbSearchDescription
             // 
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(249, 37);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(80, 13);
-            this.label2.TabIndex = 20;
-            this.label2.Text = "DESCRIPTION";
+            this.m_lbSearchDescription.AutoSize = true;
+            this.m_lbSearchDescription.Location = new System.Drawing.Point(249, 37);
+            this.m_lbSearchDescription.Name = "m_lbSearchDescription";
+            this.m_lbSearchDescription.Size = new System.Drawing.Size(80, 13);
+            this.m_lbSearchDescription.TabIndex = 20;
+            this.m_lbSearchDescription.Text = "DESCRIPTION";
             // 
             // m_lbExtraData
             // 
@@ -272,8 +272,8 @@ namespace ClrLib.ContentMapper
             this.Controls.Add(this.m_dgvContents);
             this.Controls.Add(this.m_bnImport);
             this.Controls.Add(this.m_lbExtraData);
-            this.Controls.Add(this.label2);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.m_lbSearchDescription);
+            this.Controls.Add(this.m_lbSearchId);
             this.Controls.Add(this.m_tbSearchExtraData);
             this.Controls.Add(this.m_tbSearchDescription);
             this.Controls.Add(this.m_tbSearchId);
@@ -313,12 +313,12 @@ namespace ClrLib.ContentMapper
         private System.Windows.Forms.TextBox m_tbSearchId;
         private System.Windows.Forms.TextBox m_tbSearchDescription;
         private System.Windows.Forms.TextBox m_tbSearchExtraData;
-        private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label m_lbSearchId;
+        private System.Windows.Forms.Label m_lbSearchDescription;
         private System.Windows.Forms.Label m_lbExtraData;
         private System.Windows.Forms.Button m_bnImport;
         private System.Windows.Forms.ContextMenuStrip m_cmsMenuDgv;
-        private System.Windows.Forms.ToolStripMenuItem rEMOVEToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem m_tsmiRemove;
         private System.Windows.Forms.DataGridViewTextBoxColumn idDataGridViewTextBoxColumn;
         private System.Windows.Forms.DataGridViewTextBoxColumn descriptionDataGridViewTextBoxColumn;
         private System.Windows.Forms.DataGridViewTextBoxColumn sExtraData;

@@ -38,10 +38,10 @@ namespace ClrLib.ContentMapper
             m_bnOK.Text = localization.Localize("OK");
             m_bnCancel.Text = localization.Localize("CANCEL");
             m_tsmiImport.Text = localization.Localize("IMPORT");
-            rEMOVEToolStripMenuItem.Text = localization.Localize("REMOVE");
+            m_tsmiRemove.Text = localization.Localize("REMOVE");
             m_bnSearch.Text = localization.Localize("SEARCH");
-            label1.Text = localization.Localize("ID");
-            label2.Text = localization.Localize("DESCRIPTION");
+            m_lbSearchId.Text = localization.Localize("ID");
+            m_lbSearchDescription.Text = localization.Localize("DESCRIPTION");
             m_lbExtraData.Text = localization.Localize("EXTRADATA");
             m_bnImport.Text = localization.Localize("IMPORT");
             this.Text = localization.Localize("MAPPER");
