@@ -25,8 +25,7 @@ namespace ClrLib
             {
                 return dVal;
             }
-            dVal = 0;
-            return dVal;
+            return 0;
         }
 	    #endregion
         

@@ -34,7 +34,7 @@ namespace ClrLib.Localization.Impl
             {
                 // A missing file gives an empty table, so every lookup returns the "prefix - id"
                 // fallback.
-                m_localization = new Localization() { Entries = new System.Collections.Generic.List<Entry>() };
+                m_localization = new Localization() { Entries = new List<Entry>() };
             }
         }
 
