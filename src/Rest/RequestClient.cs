@@ -145,20 +145,20 @@ namespace ClrLib.Rest
                 throw new RestCallException($"Call of {queryUri} not successful.\n", exc);
             }
 
-            // On 401, the request is retried once at the URI it was redirected to, with the same
-            // Authorization header. Any other status is returned unchanged.
+            // On 401, the request is retried once at the URI it was redirected to, with the
+            // Authorization header that the call was given. Any other status is returned unchanged.
             if (response.StatusCode == HttpStatusCode.Unauthorized)  //401
-                return HandleUnauthorizedStatusCode(client, queryUri, response);
+                return HandleUnauthorizedStatusCode(client, queryUri, response, authorization);
 
             return response;
         }
 
-        private HttpResponseMessage HandleUnauthorizedStatusCode(HttpClient client, Uri queryUri, HttpResponseMessage response)
+        private HttpResponseMessage HandleUnauthorizedStatusCode(HttpClient client, Uri queryUri, HttpResponseMessage response, AuthenticationHeaderValue authorization)
         {
             var finalRequestUri = response.RequestMessage.RequestUri;
             // A redirected 401 with a different final URI can recurse again through TryGetAsync.
             if (IsRedirected(queryUri, finalRequestUri))
-                return TryGetAsync(client, finalRequestUri, response.RequestMessage.Headers.Authorization); // retry
+                return TryGetAsync(client, finalRequestUri, authorization); // retry
 
             return response;
         }

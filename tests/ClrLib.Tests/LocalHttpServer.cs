@@ -5,13 +5,14 @@ using System.Text;
 /// <summary>
 /// An HttpListener on 127.0.0.1 at a free port that answers each request with the handler's
 /// status, content type (none where it gives null) and body, and remembers the requests it got
-/// (method, path, headers, body).
+/// (method, path, headers, body). A handler that sets a request's Location answers with that
+/// Location header.
 /// </summary>
 internal sealed class LocalHttpServer : IDisposable
 {
     public class Request
     {
-        public string Method, Path, Authorization, ContentType, ContentDisposition, Body;
+        public string Method, Path, Authorization, ContentType, ContentDisposition, Body, Location;
     }
 
     private readonly HttpListener m_listener = new HttpListener();
@@ -43,6 +44,7 @@ internal sealed class LocalHttpServer : IDisposable
                 lock (Requests) Requests.Add(request);
                 var (status, type, body) = handler(request);
                 context.Response.StatusCode = status;
+                context.Response.RedirectLocation = request.Location;
                 if (type != null)
                 {
                     context.Response.ContentType = type;

@@ -64,6 +64,22 @@ public class NetworkTests
     }
 
     [Fact]
+    public void RestRetriesA401AfterARedirectWithTheCallersAuthorization()
+    {
+        using var server = new LocalHttpServer(request =>
+        {
+            if (request.Path == "/redir/needauth")
+            {
+                request.Location = "/needauth";
+                return LocalHttpServer.Text(302, "");
+            }
+            return request.Authorization == null ? LocalHttpServer.Text(401, "no token") : LocalHttpServer.Text(200, "protected " + request.Authorization);
+        });
+
+        Assert.Equal("protected Bearer tok-R", new RequestClient().CallRequestGet(new Uri(server.Url + "redir/needauth"), AuthenticationScheme.Bearer, "tok-R"));
+    }
+
+    [Fact]
     public void RestReadsBytesAndStreams()
     {
         using var server = new LocalHttpServer(Answer);
