@@ -24,14 +24,12 @@ namespace ClrLib
                     using (FileStream s = new FileStream(m_filePath, FileMode.Open))
                     {
                         BinaryFormatter formatter = new BinaryFormatter();
-                        formatter.Binder = new StoredTypesBinder();
                         m_dict = (Dictionary<string, Object>)formatter.Deserialize(s);
                     }
                 }
                 catch (SerializationException)
                 {
-                    // A truncated or damaged file, or one holding types that the store does not
-                    // keep, gives an empty store.
+                    // A truncated or damaged file gives an empty store.
                     m_dict = new Dictionary<string, Object>();
                 }
             }
@@ -123,30 +121,6 @@ namespace ClrLib
             moveWindowIntoScreenBoundariesIfOutside(window);
             
             return true;
-        }
-
-        /// <summary>
-        /// Lets the file name only the types that the store writes: its dictionary and form
-        /// locations. Numbers, text and dates are written plainly and need no type. Any other
-        /// type is refused before an object of it is made.
-        /// </summary>
-        private sealed class StoredTypesBinder : SerializationBinder
-        {
-            private static readonly Type[] s_storedTypes =
-            {
-                typeof(Dictionary<string, Object>), typeof(KeyValuePair<string, Object>),
-                EqualityComparer<string>.Default.GetType(), typeof(System.Drawing.Point)
-            };
-
-            public override Type BindToType(string assemblyName, string typeName)
-            {
-                Type type = Type.GetType(typeName + ", " + assemblyName);
-                if (Array.IndexOf(s_storedTypes, type) < 0)
-                {
-                    throw new SerializationException("The UI store does not keep values of type " + typeName + ".");
-                }
-                return type;
-            }
         }
 
         private void moveWindowIntoScreenBoundariesIfOutside(Window window)

@@ -159,17 +159,19 @@ public class DialogTests
             reloaded.LoadFormData(offScreen);
             Assert.Equal(new System.Drawing.Point(7, 8), offScreen.Location);
 
-            // A file cut short, or one naming a type that the store does not write, gives an
-            // empty store.
+            // A file cut short gives an empty store; values of other types, such as a Version
+            // or a list, come back.
             string file = Path.Combine(dir.Path, "moduistore.dat");
             byte[] saved = File.ReadAllBytes(file);
             File.WriteAllBytes(file, saved.Take(saved.Length / 2).ToArray());
             Assert.Equal("none", new WeldavikUIStore(dir.Path).Get("last", "none"));
             using (var stream = File.Create(file))
             {
-                new BinaryFormatter().Serialize(stream, new Dictionary<string, object> { { "last", new Version(1, 2) } });
+                new BinaryFormatter().Serialize(stream, new Dictionary<string, object> { { "last", new Version(1, 2) }, { "recent", new List<string> { "Plan 5" } } });
             }
-            Assert.Equal("none", new WeldavikUIStore(dir.Path).Get("last", "none"));
+            var withVersion = new WeldavikUIStore(dir.Path);
+            Assert.Equal(new Version(1, 2), withVersion.Get("last", "none"));
+            Assert.Equal(new List<string> { "Plan 5" }, withVersion.Get("recent", null));
         });
     }
 
